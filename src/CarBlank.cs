@@ -1,4 +1,15 @@
 using UnityEngine;
+public enum CarCatagory
+{
+    CAR,
+    RAMP
+}
+
+public enum CarDynamics
+{
+    MOVING,
+    STANDING
+}
 
 public class CarBlank : MonoBehaviour
 {

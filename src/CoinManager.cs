@@ -1,4 +1,24 @@
 using UnityEngine;
+public enum CoinType
+{
+    GOLD,
+    RED
+}
+
+public enum CoinPatternTypes
+{
+    NO_COIN,
+    LEFT,
+    LEFT_TWO,
+    RIGHT,
+    RIGHT_TWO,
+    MID,
+    OUTTER_TWO,
+    ALL_THREE,
+    SNAKE,
+    SNAKE_DOUBLE,
+    SNAKE_INTERSECTING
+}
 
 /// <summary>
 /// Spawns coins in rows ahead of the camera from pooled caches, changes pattern and coin colour

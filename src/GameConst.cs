@@ -1,4 +1,15 @@
 using UnityEngine;
+public enum View
+{
+    Loading,
+    MainMenu,
+    Settings,
+    GameScreen,
+    CharacterSclect,
+    PowerUpUpgrede,
+    UtilitiesBuy
+}
+
 [System.Serializable]
 public class GameConst : MonoBehaviour {
 

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Singleton whose ad methods have empty bodies, so every call through it currently does nothing on
-/// any platform.
+/// Singleton whose ad methods hand each call on to the AdunionIns ad bridge.
 /// </summary>
 public class Mediation
 {
@@ -24,25 +23,31 @@ public class Mediation
 
     public void InitMediationCs()
     {
+        AdunionIns.Instance.InitAdunionInsCs();
     }
 
     public void ShowFullScreenAdCs(string adpoint)
     {
+        AdunionIns.Instance.ShowFullScreenAdCs(adpoint);
     }
 
     public void ShowBannerAdTopCs(int position)
     {
+        AdunionIns.Instance.ShowBannerAdCs(position);
     }
 
     public void ShowBannerAdBottomCs(int position)
     {
+        AdunionIns.Instance.ShowBannerAdCs(position);
     }
 
     public void CloseBannerAdCs()
     {
+        AdunionIns.Instance.CloseBannerAdCs();
     }
 
     public void DestroyAdsCs()
     {
+        AdunionIns.Instance.DestroyAdsCs();
     }
 }

@@ -26,9 +26,9 @@ public class MyMultiAudioSource : MonoBehaviour {
 	/// <summary>
 	/// The static calls need Awake to have run first.
 	/// </summary>
-	public static void Play(AudioClip ac,float vol){
+	public static void Play(AudioClip ac,float vol,float pitch = 1){
 		MyScript.audS[MyScript.activeNo].volume = vol;
-		MyScript.audS[MyScript.activeNo].pitch  = 1;
+		MyScript.audS[MyScript.activeNo].pitch  = pitch;
 		MyScript.audS[MyScript.activeNo].PlayOneShot(ac);
 		// The wrap at 3 is fixed, so it must change if the number of sources does.
 		MyScript.activeNo =  MyScript.activeNo < 3 ? MyScript.activeNo + 1: 0;

@@ -607,8 +607,7 @@ public class PlayerScript : MonoBehaviour
                 SoundManager.Instance.PlayStateClip(SoundAssets.inst.rockBg);
                 break;
             case Power.ROCKET:
-                // The rocket count is indexed by RockLvl.
-                playerInfo.SetNoOfRockets += GameConst.Info._rocketMaxNo[GameConst.pref.RockLvl];
+                playerInfo.SetNoOfRockets += GameConst.Info._rocketMaxNo[GameConst.pref.RocketLvl];
                 break;
         }
 

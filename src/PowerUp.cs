@@ -1,4 +1,11 @@
 using UnityEngine;
+public enum Power
+{
+    GHOST,
+    MAGNET,
+    ROCK,
+    ROCKET
+}
 
 /// <summary>
 /// A pickup box. A hit only hides its renderers; its collider is disabled by the collision code.

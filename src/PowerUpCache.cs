@@ -1,4 +1,12 @@
 using UnityEngine;
+public enum PowerUpBox
+{
+    GHOST_BOX,
+    MAGNET_BOX,
+    ROCKET_BOX,
+    ROCKET_BOX2,
+    ROCK_BOX
+}
 
 /// <summary>
 /// A fixed pool of size prefab instances, reused in round-robin order.

@@ -1,4 +1,7 @@
 using UnityEngine;
+public enum RoadType{
+	NORMAL
+}
 
 [System.Serializable]
 public class RoadCache{

@@ -1,4 +1,8 @@
 using UnityEngine;
+public enum RocketType{
+	ROCKET1,
+	ROCKET2
+}
 
 [System.Serializable]
 public class RocketCache{

@@ -42,6 +42,7 @@ public class RocketManager : MonoBehaviour {
 			if(relaunchCounter < MaxRelaunchTime+1f){
 				relaunchCounter += GameConst.DeltaTime;
 			}
+			explosionCache.UpdateExplosion();
 		}
 	}
 	
