@@ -396,13 +396,13 @@ public bool IsScreenHidden;
 								GameConst.pref.BalanceCoins=GameConst.pref.BalanceCoins-StoreItems._BikePrices[1];
 								GameConst.pref.unlockRiderIndex(1);
 								buyButton.hidden=true;
+								equipButtons[1].position=buyButton.position;
 								buyButton.positionFromTop(1000);
 								buyButton.refreshPosition();
 								GameConst.pref.savePrefs();
 								bikePrice.text=string.Empty;
 								equipButtons[1].hidden=false;
 								equipButtons[1].selected=false;
-								equipButtons[1].positionFromTopLeft(161.07785f,110);
 								equipButtons[1].refreshPosition();
 								
 							}

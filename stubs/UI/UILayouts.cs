@@ -34,10 +34,6 @@ public class UIAbstractContainer : UIObject
     {
     }
 
-    public void matchSizeToContentSize()
-    {
-    }
-
     private protected virtual void layoutChildren()
     {
     }
@@ -46,6 +42,24 @@ public class UIAbstractContainer : UIObject
 /// <summary>Children stay where they were put, and move with the layout.</summary>
 public class UIAbsoluteLayout : UIAbstractContainer
 {
+    /// <summary>The size becomes the bounding size of the children (0 x 0 without children).</summary>
+    public void matchSizeToContentSize()
+    {
+        if (children.Count == 0)
+        {
+            return;
+        }
+        float left = float.MaxValue, right = float.MinValue, top = float.MinValue, bottom = float.MaxValue;
+        foreach (UISprite child in children)
+        {
+            Vector3 p = child.position;
+            left = Mathf.Min(left, p.x);
+            right = Mathf.Max(right, p.x + child.layoutSize.x);
+            top = Mathf.Max(top, p.y);
+            bottom = Mathf.Min(bottom, p.y - child.layoutSize.y);
+        }
+        size = new Vector2(right - left, top - bottom);
+    }
 }
 
 /// <summary>Children in a row, `spacing` apart from the layout's position, shifted by the scroll offset.</summary>

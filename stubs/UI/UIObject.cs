@@ -4,6 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Something placed in the 480 x 800 layout: x to the right, y negative downward, z the depth;
 /// `position` is the top-left corner in toolkit space and composes through parentUIObject.
+/// positionFrom* anchor to the parent's rect, or to the screen without a parent; the fractions are
+/// of the 480 x 800 layout either way.
 /// </summary>
 public class UIObject
 {
@@ -47,6 +49,12 @@ public class UIObject
         get { return size; }
     }
 
+    /// <summary>The size positionFrom* anchors to: the parent's, or the screen's without a parent.</summary>
+    private Vector2 area
+    {
+        get { return parent == null ? new Vector2(LayoutWidth, LayoutHeight) : parent.layoutSize; }
+    }
+
     public void positionFromTopLeft(float percentFromTop, float percentFromLeft)
     {
         place(percentFromLeft * LayoutWidth, percentFromTop * LayoutHeight);
@@ -54,29 +62,29 @@ public class UIObject
 
     public void positionFromTopRight(float percentFromTop, float percentFromRight)
     {
-        place(LayoutWidth * (1f - percentFromRight) - layoutSize.x, percentFromTop * LayoutHeight);
+        place(area.x - percentFromRight * LayoutWidth - layoutSize.x, percentFromTop * LayoutHeight);
     }
 
     public void positionFromBottomLeft(float percentFromBottom, float percentFromLeft)
     {
-        place(percentFromLeft * LayoutWidth, LayoutHeight * (1f - percentFromBottom) - layoutSize.y);
+        place(percentFromLeft * LayoutWidth, area.y - percentFromBottom * LayoutHeight - layoutSize.y);
     }
 
     public void positionFromBottomRight(float percentFromBottom, float percentFromRight)
     {
-        place(LayoutWidth * (1f - percentFromRight) - layoutSize.x, LayoutHeight * (1f - percentFromBottom) - layoutSize.y);
+        place(area.x - percentFromRight * LayoutWidth - layoutSize.x, area.y - percentFromBottom * LayoutHeight - layoutSize.y);
     }
 
     /// <summary>Centred horizontally, then moved right by percentFromCenter of the width.</summary>
     public void positionFromTop(float percentFromTop, float percentFromCenter = 0f)
     {
-        place((LayoutWidth - layoutSize.x) / 2f + percentFromCenter * LayoutWidth, percentFromTop * LayoutHeight);
+        place((area.x - layoutSize.x) / 2f + percentFromCenter * LayoutWidth, percentFromTop * LayoutHeight);
     }
 
-    /// <summary>The centre goes to the screen centre moved down and right by the fractions.</summary>
+    /// <summary>The centre goes to the anchor's centre moved down and right by the fractions.</summary>
     public void positionFromCenter(float percentFromTop, float percentFromLeft)
     {
-        place(LayoutWidth * (0.5f + percentFromLeft) - layoutSize.x / 2f, LayoutHeight * (0.5f + percentFromTop) - layoutSize.y / 2f);
+        place((area.x - layoutSize.x) / 2f + percentFromLeft * LayoutWidth, (area.y - layoutSize.y) / 2f + percentFromTop * LayoutHeight);
     }
 
     public void refreshPosition()
@@ -87,9 +95,11 @@ public class UIObject
     {
     }
 
+    /// <summary>Puts the top-left corner (left, top) pixels from the anchor's top-left corner.</summary>
     private void place(float left, float top)
     {
-        position = new Vector3(left, -top, position.z);
+        Vector3 anchor = parent == null ? Vector3.zero : parent.position;
+        position = new Vector3(anchor.x + left, anchor.y - top, position.z);
     }
 }
 

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class UIToolkit : MonoBehaviour
 {
-    internal static readonly Vector2 placeholderSize = new Vector2(100f, 50f);
+    internal static readonly Vector2 placeholderSize = new Vector2(128f, 128f);
     private const float LayoutWidth = UIObject.LayoutWidth;
     private const float LayoutHeight = UIObject.LayoutHeight;
 
