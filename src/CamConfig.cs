@@ -10,8 +10,8 @@ public class CamConfig {
     public Vector3 angle;
 
     static readonly CamConfig[] views = {
-        new CamConfig(new Vector3(0f, 3f, -7f), new Vector3(12f, 0f, 0f)),
-        new CamConfig(new Vector3(0f, 7f, -12f), new Vector3(25f, 0f, 0f))
+        new CamConfig(new Vector3(0f, 7f, -12f), new Vector3(25f, 0f, 0f)),
+        new CamConfig(new Vector3(0f, 3f, -7f), new Vector3(12f, 0f, 0f))
     };
     static int activeView;
 
@@ -19,6 +19,15 @@ public class CamConfig {
     {
         this.offset = offset;
         this.angle = angle;
+    }
+
+    /// <summary>
+    /// Every level load starts from the first view.
+    /// </summary>
+    public static CamConfig FirstCam()
+    {
+        activeView = 0;
+        return views[0];
     }
 
     public static CamConfig GiveNextCam()

@@ -16,7 +16,7 @@ public class CameraFollow : MonoBehaviour {
     {
         instance = this;
         myTransform = transform;
-        camConfig = CamConfig.GiveNextCam();
+        camConfig = CamConfig.FirstCam();
     }
 
     void Update()
