@@ -302,6 +302,29 @@ namespace UnityEngine
             }
         }
 
+        // Calls one per-frame method on every started, enabled behaviour still in the scene.
+        static void Tick(Func<Calls, Action> pick, string method)
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                if (mb.started && mb.enabled && Live(mb))
+                {
+                    Action call = pick(CallsOf(mb));
+                    if (call != null)
+                    {
+                        try
+                        {
+                            call();
+                        }
+                        catch (Exception e)
+                        {
+                            Report(e, method, mb);
+                        }
+                    }
+                }
+            }
+        }
+
         internal static void Frame(float dt)
         {
             Time.BeginFrame(dt);
@@ -323,24 +346,7 @@ namespace UnityEngine
                     Time.inFixedUpdate = true;
                     try
                     {
-                        foreach (MonoBehaviour mb in behaviours.ToArray())
-                        {
-                            if (mb.started && mb.enabled && Live(mb))
-                            {
-                                Calls calls = CallsOf(mb);
-                                if (calls.fixedUpdate != null)
-                                {
-                                    try
-                                    {
-                                        calls.fixedUpdate();
-                                    }
-                                    catch (Exception e)
-                                    {
-                                        Report(e, "FixedUpdate", mb);
-                                    }
-                                }
-                            }
-                        }
+                        Tick(delegate(Calls c) { return c.fixedUpdate; }, "FixedUpdate");
                     }
                     finally
                     {
@@ -353,24 +359,7 @@ namespace UnityEngine
                 }
             }
 
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                if (mb.started && mb.enabled && Live(mb))
-                {
-                    Calls calls = CallsOf(mb);
-                    if (calls.update != null)
-                    {
-                        try
-                        {
-                            calls.update();
-                        }
-                        catch (Exception e)
-                        {
-                            Report(e, "Update", mb);
-                        }
-                    }
-                }
-            }
+            Tick(delegate(Calls c) { return c.update; }, "Update");
 
             foreach (Routine r in routines.ToArray())
             {
