@@ -58,9 +58,9 @@ public class CoinManager : MonoBehaviour {
     private float changeCoinPattrnAfter = 4;
 
     /// <summary>
-    /// Both are indexed by GameConst.pref.CoinLvl, so that level must stay within 0..4. Gold lasts
-    /// COIN_CHANGE_AFTER seconds and red lasts COIN2_TIME_SPAN; at level 1 that is 30 s gold, then
-    /// 5 s red.
+    /// Both are indexed by GameConst.pref.Coin2Lvl, the coin upgrade's level, so that level must stay
+    /// within 0..4. Gold lasts COIN_CHANGE_AFTER seconds and red lasts COIN2_TIME_SPAN; at level 1
+    /// that is 30 s gold, then 5 s red.
     /// </summary>
     public static readonly float[] COIN_CHANGE_AFTER = { 10, 30, 25, 20, 15 };
     public static readonly float[] COIN2_TIME_SPAN = { 10, 5, 6, 7, 8 };
@@ -151,7 +151,7 @@ public class CoinManager : MonoBehaviour {
             if (activeCoinType == CoinType.GOLD)
             {
                 changeCoinToRedCounter += GameConst.DeltaTime;
-                if (changeCoinToRedCounter > COIN_CHANGE_AFTER[GameConst.pref.CoinLvl])
+                if (changeCoinToRedCounter > COIN_CHANGE_AFTER[GameConst.pref.Coin2Lvl])
                 {
                     changeCoinType(CoinType.RED);
                     changeCoinToRedCounter = 0;
@@ -160,7 +160,7 @@ public class CoinManager : MonoBehaviour {
             else if (activeCoinType == CoinType.RED)
             {
                 changeCoinToGoldCounter += GameConst.DeltaTime;
-                if (changeCoinToGoldCounter > COIN2_TIME_SPAN[GameConst.pref.CoinLvl])
+                if (changeCoinToGoldCounter > COIN2_TIME_SPAN[GameConst.pref.Coin2Lvl])
                 {
                     changeCoinType(CoinType.GOLD);
                     changeCoinToGoldCounter = 0;

@@ -185,8 +185,6 @@ public class DeathScreen  {
 		moreCoins.highlightedTouchOffsets = new UIEdgeOffsets(10);
 
 		
-		// The field names and the images given to these buttons do not match: menuButton uses the
-		// store images and store the menu images.
 		menuButton = UIButton.create(deathToolkit, "storeButtonNormal", "storebuttonHover", 0, 0,0);
 		menuButton.allowTouchBeganWhenMovedOver=true;
 		menuButton.positionFromTopLeft (0.145f,0.5520833f);
@@ -195,10 +193,10 @@ public class DeathScreen  {
 		
 
 		// Each handler is wrapped in a lambda to fit the button event signature.
-		menuButton.onTouchUp += (obj)=>menuButton_OnTouchUp(obj);
+		menuButton.onTouchUp += (obj)=>store_OnTouchUp(obj);
 		restartButton.onTouchUp += (obj)=>restartButton_OnTouchUp(obj);
 		moreCoins.onTouchUp += (obj)=>moreCoins_OnTouchUp(obj);
-		store.onTouchUp += (obj)=>store_OnTouchUp(obj);
+		store.onTouchUp += (obj)=>menuButton_OnTouchUp(obj);
 	}
 	public void cameraChangeButton_OnTouchUp(object sender){
 		CameraFollow.instance.ChangeCam(CamConfig.GiveNextCam());
@@ -213,7 +211,7 @@ public class DeathScreen  {
 		SoundManager.Instance.Play(SoundAssets.inst.buttonPress);
 	}
 	public void moreCoins_OnTouchUp(object obj){
-		
+		MyTapjoyCall.instance.TapjoyGetFreeCoins();
 	}
 	public void menuButton_OnTouchUp(object sender){
 		Hide();

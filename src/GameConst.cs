@@ -48,7 +48,7 @@ public class GameConst : MonoBehaviour {
     {
         obj = this;
         pref = new Prefrences();
-        // Loaded in Awake so pref exists before any Update reads pref.CoinLvl.
+        // Loaded in Awake so pref exists before any Update reads pref.Coin2Lvl.
         pref.loadPrefs();
     }
 

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the last awoken instance in a static; the coin methods are empty and getTapCoinPref always
-/// returns 0.
+/// Keeps the last awoken instance in a static; asks the Java ad adapter to show the free-coins offers,
+/// and adds the coins the Java side calls back with to the saved balance. The other methods are
+/// empty and getTapCoinPref always returns 0.
 /// </summary>
 public class MyTapjoyCall : MonoBehaviour
 {
@@ -20,8 +21,7 @@ public class MyTapjoyCall : MonoBehaviour
     }
 
 	void Start () {
-
-        
+        myAdAdapter = new AndroidJavaClass("com.cave.run.a3d.running.game.MyADAdapter");
 	}
 
     public void Init()
@@ -31,7 +31,7 @@ public class MyTapjoyCall : MonoBehaviour
 
     public void TapjoyGetFreeCoins()
     {
-        
+        myAdAdapter.CallStatic("showOffers");
     }
     public int getTapCoinPref()
     {
@@ -45,5 +45,7 @@ public class MyTapjoyCall : MonoBehaviour
     }
     public void coinsRecivedFromTapjoy(string amount)
     {
+        GameConst.pref.BalanceCoins = GameConst.pref.BalanceCoins + int.Parse(amount);
+        GameConst.pref.savePrefs();
     }
 }

@@ -443,8 +443,9 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void CoinRowsFollowTheirPatternsSwitchColourByTimeAndReuseTheOldestSlot()
+    public void CoinRowsFollowTheirPatternsSwitchColourByTheCoinUpgradeAndReuseTheOldestSlot()
     {
+        PlayerPrefs.SetInt("coin2Lvl", 2);
         Ride();
         CoinCache[] caches = Sp.coinManager.caches;
         float[][] z = caches.Select(c => c.coinTransform.Select(t => t.position.z).ToArray()).ToArray();
@@ -492,10 +493,10 @@ public class RunTests : GameTest
         }
         Assert.True(kinds.Count >= 6, string.Join(" ", kinds));
         Assert.True(total[0] > 2 * caches[0].size, "the gold pool went round");
-        // Gold for 30 s, then red for 5 s (coin level 1).
+        // Gold for 25 s, then red for 6 s (coin upgrade level 2).
         Assert.NotEmpty(redAt);
-        Assert.All(redAt, t => Assert.InRange(t, 30, 35.1f));
-        Assert.DoesNotContain(goldAt, t => t > 30.1f && t < 35);
+        Assert.All(redAt, t => Assert.InRange(t, 25, 31.1f));
+        Assert.DoesNotContain(goldAt, t => t > 25.1f && t < 31);
     }
 
     [Fact]

@@ -58,7 +58,7 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
-    public void DeathScreenButtonsRestartShowTheMenuWithTheBestAndOpenTheStore()
+    public void DeathScreenButtonsRestartShowTheMenuWithTheBestAskForFreeCoinsAndOpenTheStore()
     {
         Launch();
         Play();
@@ -72,8 +72,7 @@ public class ScreenTests : GameTest
         Assert.True(Rider.myTransform.position.z > start + 5);
 
         Die();
-        // The button showing the store image goes to the menu.
-        Do("tap storeButtonNormal");
+        Do("tap menuButtonNormal");
         int best = (int)double.Parse(PlayerPrefs.GetString("highestScore", "0"));
         Assert.True(best > 0);
         Assert.True(OnScreen("playButtonSelect"));
@@ -82,8 +81,13 @@ public class ScreenTests : GameTest
 
         Play();
         Die();
-        // The button showing the menu image opens the store.
-        Do("tap menuButtonNormal");
+        int balance = PlayerPrefs.GetInt("balanceCoins");
+        Do("tap freecoinsNormal");
+        Assert.Contains("java: com.cave.run.a3d.running.game.MyADAdapter.showOffers", Printed);
+        // The offer wall's call back, as the Java side sends it.
+        MyTapjoyCall.instance.coinsRecivedFromTapjoy("250");
+        Assert.Equal(balance + 250, PlayerPrefs.GetInt("balanceCoins"));
+        Do("tap storeButtonNormal");
         Assert.True(OnScreen("storebg"));
         Assert.True(OnScreen("utilitiesButtonSelect"));
         Assert.False(OnScreen("gameoverBg"));
@@ -244,6 +248,7 @@ public class ScreenTests : GameTest
         Assert.False(OnScreen("popupScreen"));
         Do("tap upgradeNormal");
         Do("tap getfreecoinsNormal");
+        Assert.Contains("java: com.cave.run.a3d.running.game.MyADAdapter.showOffers", Printed);
         Assert.False(OnScreen("popupScreen"));
         Assert.True(OnScreen("500"));
 
