@@ -74,7 +74,7 @@ public static class Device
 
     /// <summary>
     /// Taps the middle of the on-screen part of the touchable sprite showing the image, the one most
-    /// on screen and front-most.
+    /// on screen and front-most, and runs the frame after it.
     /// </summary>
     public static string Tap(string image)
     {
@@ -87,6 +87,8 @@ public static class Device
             (Mathf.Max(item.rect.yMin, 0) + Mathf.Min(item.rect.yMax, 800)) / 2);
         Vector2 at = new Vector2(centre.x * UnityEngine.Screen.width / 480f, (800 - centre.y) * UnityEngine.Screen.height / 800f);
         Hold(at, at, 1);
+        // One more frame, so what the tap changed is drawn.
+        Frames(1);
         return null;
     }
 
@@ -110,7 +112,8 @@ public static class Device
 
     public static string Screen()
     {
-        return "screen: " + string.Join(" | ", UIToolkit.ScreenItems().Select(i => i.isText ? "\"" + i.name.Replace("\n", " ") + "\"" : i.name));
+        return "screen: " + string.Join(" | ", UIToolkit.ScreenItems().Select(i => i.isText ? "\"" + i.name.Replace("\n", " ") + "\"" : i.name)
+            .Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => t.text != "").Select(t => "\"" + t.text.Replace("\n", " ") + "\"")));
     }
 
     public static string Rider()
@@ -121,8 +124,8 @@ public static class Device
         Vector3 pos = p.myTransform.position;
         PlayerInfo info = p.playerInfo;
         return string.Format(CultureInfo.InvariantCulture,
-            "rider {0}: x={1:0.00} y={2:0.00} z={3:0.0} speed={4:0.0} lean={5:0} rockets={6} ghost={7} magnet={8} trample={9} dead={10}",
+            "rider {0}: x={1:0.00} y={2:0.00} z={3:0.0} speed={4:0.0} lean={5:0} rockets={6} ghost={7} magnet={8} trample={9} dead={10} camera={11}",
             GameConst.activePlayerIndex + 1, pos.x, pos.y, pos.z, p.velocityZ, p.myTransform.rotation.eulerAngles.z, info.noOfRockets,
-            info.isGhost, info.isMagnet, info.isRock, p.isPlayerKilledByCar);
+            info.isGhost, info.isMagnet, info.isRock, p.isPlayerKilledByCar, Camera.main.transform.position);
     }
 }

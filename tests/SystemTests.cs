@@ -186,7 +186,6 @@ public class SystemTests : GameTest
         EndRun();
         string best = Texts()[2];
         Do("tap storeButtonNormal");
-        Do("tap storeButtonSelect");
         Do("tap upgradeNormal");
         Do("tap bikeButtonNormal");
         Do("tap arrowRight");

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): audio, materials, renderers, meshes, camera, raycasts, animation, particles, text and the Android Java bridge.
+// The speaker prints what it plays and stops, as the Java bridge prints its calls.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -27,10 +29,15 @@ namespace UnityEngine
         public void Play()
         {
             playing = true;
+            Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "play: {0} volume {1:0.##}", clip.name, volume));
         }
 
         public void Stop()
         {
+            if (playing)
+            {
+                Console.Out.WriteLine("stop: " + clip.name);
+            }
             playing = false;
         }
 
@@ -38,6 +45,7 @@ namespace UnityEngine
         {
             lastOneShot = clip;
             oneShots++;
+            Console.Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "sound: {0} volume {1:0.##} pitch {2:0.##}", clip.name, volume, pitch));
         }
 
         internal override void CopyFrom(Component original)

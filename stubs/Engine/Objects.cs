@@ -115,6 +115,16 @@ namespace UnityEngine
             }
             return null;
         }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in Scene.objects)
+            {
+                found.AddRange(go.components.FindAll(c => type.IsInstanceOfType(c)));
+            }
+            return found.ToArray();
+        }
     }
 
     public sealed class GameObject : Object

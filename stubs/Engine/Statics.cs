@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Time, Input, Touch, Screen, Application, Random, Debug, Handheld.
+// Stand-in for the Unity engine (UnityEngine): Time, Input, Touch, Screen, Application, Random, Debug, Handheld (which prints each vibration).
 using System;
 using System.Collections.Generic;
 
@@ -212,6 +212,7 @@ namespace UnityEngine
         public static void Vibrate()
         {
             vibrations++;
+            Console.Out.WriteLine("vibrate");
         }
     }
 }
