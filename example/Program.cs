@@ -112,8 +112,13 @@ public static class Device
 
     public static string Screen()
     {
-        return "screen: " + string.Join(" | ", UIToolkit.ScreenItems().Select(i => i.isText ? "\"" + i.name.Replace("\n", " ") + "\"" : i.name)
-            .Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => t.text != "").Select(t => "\"" + t.text.Replace("\n", " ") + "\"")));
+        return "screen: " + string.Join(" | ", UIToolkit.ScreenItems().Select(i => i.isText ? Quote(i.name) : i.name)
+            .Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => t.text != "").Select(t => Quote(t.text))));
+    }
+
+    static string Quote(string text)
+    {
+        return "\"" + text.Replace("\n", " ") + "\"";
     }
 
     public static string Rider()
