@@ -81,7 +81,6 @@ public class CoinManager : MonoBehaviour {
         CoinPitchReturner.updatePitch();
         if (!_STOP)
         {
-            CoinPitchReturner.updatePitch();
             // While two or more fingers are down, the colour flips on every frame.
             if (Input.touchCount > 1)
             {

@@ -27,6 +27,7 @@ public class Envirnoment : MonoBehaviour {
     private Vector3 envirnomentBuildPosition = new Vector3(0f, 0f, 0f);
 
     private float previousEnvirnomentChangeAt;
+    private float timer2 = 0;
 
     void Awake()
     {
@@ -51,7 +52,6 @@ public class Envirnoment : MonoBehaviour {
         if (!_STOP)
         {
             bool alreadyChanged = true;
-            float timer2 = 0;
             // A change is considered only once the build point is more than
             // MIN_ENVIRNOMENT_DISTANCE past the last change mark.
             if (envirnomentBuildPosition.z - previousEnvirnomentChangeAt > MIN_ENVIRNOMENT_DISTANCE)
@@ -59,7 +59,7 @@ public class Envirnoment : MonoBehaviour {
                 if (envirnomentBuildPosition.z - previousEnvirnomentChangeAt < MIN_ENVIRNOMENT_DISTANCE + 400)
                 {
                     timer2 += GameConst.DeltaTime;
-                    if (alreadyChanged && Random.Range(1, 4) == 4)
+                    if (alreadyChanged && Random.Range(1, 5) == 4)
                     {
                         if (timer2 > 4)
                         {

@@ -109,6 +109,7 @@ public class GameConst : MonoBehaviour {
         if (grs == GameRuningState.PAUSED)
         {
             Time.timeScale = 1;
+            Time.fixedDeltaTime = defaultFixedDeltaTime;
             grs = GameRuningState.RUNNING;
         }
     }

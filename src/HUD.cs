@@ -163,6 +163,7 @@ public class HUD  {
 		for(int i = 2; i <10;++i){
 			speedoMeterSprite2[i].hidden = true;
 		}
+		spriteIndex = 0;
 
 
 		speedDial.hidden = true;

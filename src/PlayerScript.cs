@@ -335,7 +335,7 @@ public class PlayerScript : MonoBehaviour
                         {
                             if (myTransform.position.y < .5f)
                             {
-                                if (!(playerInfo.isRock && playerInfo.isGhost))
+                                if (!(playerInfo.isRock || playerInfo.isGhost))
                                 {
                                     isPlayerKilledByCar = true;
                                     SoundManager.Instance.Play(SoundAssets.inst.scratchingHit);
@@ -364,7 +364,7 @@ public class PlayerScript : MonoBehaviour
                         {
                             if (myTransform.position.y < .5f)
                             {
-                                if (!(playerInfo.isRock && playerInfo.isGhost))
+                                if (!(playerInfo.isRock || playerInfo.isGhost))
                                 {
 
                                     isPlayerKilledByCar = true;

@@ -193,20 +193,19 @@ public class Prefrences{
 	}
 	
 	/// <summary>
-	/// Any index of 2 or more reports locked, even though the array and save keys hold three
-	/// riders; a negative index throws.
+	/// An index past the three riders reports locked; a negative index throws.
 	/// </summary>
 	public bool isRiderIndexUnlocked(int index){
-		if(index >= 2){
+		if(index >= _isRiderUnlocked.Length){
 			return false;
 		}
 		return _isRiderUnlocked[index];
 	}
 	/// <summary>
-	/// Indexes of 2 or more are ignored, so the third rider flag can only change through a load.
+	/// An index past the three riders is ignored.
 	/// </summary>
 	public void unlockRiderIndex(int index){
-		if(index >= 2){
+		if(index >= _isRiderUnlocked.Length){
 			return;
 		}
 		_isRiderUnlocked[index] = true;

@@ -401,6 +401,9 @@ public bool IsScreenHidden;
 								buyButton.refreshPosition();
 								GameConst.pref.savePrefs();
 								bikePrice.text=string.Empty;
+								balanceCoins.text=GameConst.pref.BalanceCoins.ToString();
+								balanceCoins.positionFromTopRight(0.145f,0.104166664f);
+								balanceCoins.refreshPosition();
 								equipButtons[1].hidden=false;
 								equipButtons[1].selected=false;
 								equipButtons[1].refreshPosition();
@@ -569,7 +572,7 @@ public bool IsScreenHidden;
 					
 					utilDescription.text=StoreItems._MagnetDiscription[GameConst.pref.MagnetLvl-1];
 					
-						utilDescription.position=new Vector3(251,-544,0);
+						utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
 						utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -645,7 +648,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._RockDiscription[GameConst.pref.RockLvl-1];
-					utilDescription.positionFromTopLeft((560-utilDescription.height/2)/4.6f,(198-utilDescription.width/2)/2);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
 					utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -724,7 +727,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._GhostDiscription[GameConst.pref.GhostLvl-1];
-					utilDescription.positionFromTopLeft((560-utilDescription.height/2)/4.6f,(198-utilDescription.width/2)/2);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
 					utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -800,7 +803,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._RocketDiscription[GameConst.pref.RocketLvl-1];
-					utilDescription.positionFromTopLeft((560-utilDescription.height/2)/4.6f,(198-utilDescription.width/2)/2);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
 					utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -874,7 +877,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._Coin2Discription[GameConst.pref.Coin2Lvl-1];
-					utilDescription.positionFromTopLeft((560-utilDescription.height/2)/4.6f,(198-utilDescription.width/2)/2);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
 					
 					utilDescription.refreshAnchorInformation();
 					}

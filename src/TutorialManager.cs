@@ -17,9 +17,9 @@ public class TutorialManager : MonoBehaviour {
 	bool isTutorialRunning;
 	
 	/// <summary>
-	/// RESET sets this to -1 so the first increment in popNext shows hint 0.
+	/// Starts at -1, as RESET sets it, so the first increment in popNext shows hint 0.
 	/// </summary>
-	int tutorialIndex = 0;
+	int tutorialIndex = -1;
 	bool _STOP;
 	void Awake() {
 		instance = this;

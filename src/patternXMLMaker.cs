@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 
 /// <summary>
@@ -64,11 +65,9 @@ public class patternXMLMaker : MonoBehaviour {
                     XmlNode positionx = doc.CreateElement("x");
                     XmlNode positiony = doc.CreateElement("y");
                     XmlNode positionz = doc.CreateElement("z");
-                    // float ToString uses the current culture, so the decimal separator can differ
-                    // between machines.
-                    positionx.InnerText = eachCar.localPosition.x.ToString();
-                    positiony.InnerText = eachCar.localPosition.y.ToString();
-                    positionz.InnerText = eachCar.localPosition.z.ToString();
+                    positionx.InnerText = eachCar.localPosition.x.ToString(CultureInfo.InvariantCulture);
+                    positiony.InnerText = eachCar.localPosition.y.ToString(CultureInfo.InvariantCulture);
+                    positionz.InnerText = eachCar.localPosition.z.ToString(CultureInfo.InvariantCulture);
                     position.AppendChild(positionx);
                     position.AppendChild(positiony);
                     position.AppendChild(positionz);
@@ -85,9 +84,9 @@ public class patternXMLMaker : MonoBehaviour {
                     XmlNode velocityx = doc.CreateElement("x");
                     XmlNode velocityy = doc.CreateElement("y");
                     XmlNode velocityz = doc.CreateElement("z");
-                    velocityx.InnerText = eachCar.GetComponent<CarBlank>().velocity.x.ToString();
-                    velocityy.InnerText = eachCar.GetComponent<CarBlank>().velocity.y.ToString();
-                    velocityz.InnerText = eachCar.GetComponent<CarBlank>().velocity.z.ToString();
+                    velocityx.InnerText = eachCar.GetComponent<CarBlank>().velocity.x.ToString(CultureInfo.InvariantCulture);
+                    velocityy.InnerText = eachCar.GetComponent<CarBlank>().velocity.y.ToString(CultureInfo.InvariantCulture);
+                    velocityz.InnerText = eachCar.GetComponent<CarBlank>().velocity.z.ToString(CultureInfo.InvariantCulture);
                     velocity.AppendChild(velocityx);
                     velocity.AppendChild(velocityy);
                     velocity.AppendChild(velocityz);

@@ -174,6 +174,7 @@ public class RunTests : GameTest
     public void PlayStartsARunThatPlacesTheRoadAheadAndCountsOnTheHud()
     {
         Ride();
+        EnvirnomentType scenery = Sp.envirnoment.activeEnvirnomentType;
         Frames(600);
         Assert.True(OnScreen("pauseButton") && OnScreen("camera") && !OnScreen("playButtonSelect"), Screen());
         AudioSource music = MusicManager.Instance.GetComponent<AudioSource>();
@@ -195,6 +196,12 @@ public class RunTests : GameTest
         Assert.Equal("4", hud[2]);
         Assert.Equal(Scoring.instance.Coins.ToString(), hud[3]);
         Assert.NotEqual("0", hud[3]);
+        // 200 m on, the scenery switches at random once 4 s have gone by, well before the forced
+        // switch 1000 m on.
+        Until(() => Sp.envirnoment.activeEnvirnomentType != scenery, 1200, "a scenery switch");
+        Assert.InRange(At.z, 200, 600);
+        Frames(10);
+        Assert.Contains(Sp.envirnoment.caches.First(c => c.envirnomentType != scenery).objects, o => o.transform.position.z > At.z);
         Until(() => At.z > 1050, 1200, "z 1050");
         Assert.InRange(Rider.velocityZ, 42, 43);
     }
@@ -446,7 +453,7 @@ public class RunTests : GameTest
     public void CoinRowsFollowTheirPatternsSwitchColourByTheCoinUpgradeAndReuseTheOldestSlot()
     {
         PlayerPrefs.SetInt("coin2Lvl", 2);
-        Ride();
+        Ride(3);
         CoinCache[] caches = Sp.coinManager.caches;
         float[][] z = caches.Select(c => c.coinTransform.Select(t => t.position.z).ToArray()).ToArray();
         int[] next = new int[caches.Length], total = new int[caches.Length];

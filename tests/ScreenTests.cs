@@ -10,6 +10,7 @@ public class ScreenTests : GameTest
 {
     static readonly string[] Utilities = { "Magnet", "Trample", "Ghost", "Rocket", "Coin Multiplier" };
     static readonly string[] Bikes = { "Jonny", "Britney ", "Comming Soon" };
+    const string Duration = "Increase duration \n by 3 seconds";
 
     /// <summary>Rides off the road edge until the death screen shows.</summary>
     static void Die()
@@ -110,6 +111,11 @@ public class ScreenTests : GameTest
         Assert.False(OnScreen("resumeButtonNormal"));
         Frames(30);
         Assert.True(Rider.myTransform.position.z > z + 3);
+        // Paused and resumed at the same speed, the speedometer shows its band again.
+        Do("back");
+        Do("back");
+        Frames(1);
+        Assert.Contains(UIToolkit.ScreenItems(), i => i.name.StartsWith("blink"));
 
         Do("back");
         Assert.True(OnScreen("resumeButtonNormal"));
@@ -200,21 +206,26 @@ public class ScreenTests : GameTest
     [Fact]
     public void StoreUpgradesBuysAndEquipsTheBikeThatRidesNext()
     {
-        PlayerPrefs.SetInt("balanceCoins", 6000);
+        PlayerPrefs.SetInt("balanceCoins", 6500);
         Launch();
         Do("tap storeButtonSelect");
         Assert.True(OnScreen("utilitiesButtonSelect"));
         Assert.True(OnScreen("bikeButtonNormal"));
         Assert.Equal(0, Page(Utilities));
+        Rect description = Item(Duration).rect;
 
         Do("tap upgradeNormal");
-        Assert.True(OnScreen("5500"));
+        Assert.True(OnScreen("6000"));
         Assert.Equal("1000", Price());
         Assert.Equal(0.335f * Item("upgradebar").rect.width, Item("yellow2").rect.width, 1);
         Assert.Equal(2, PlayerPrefs.GetInt("magnetLvl", 0));
+        Assert.Equal(description, Item(Duration).rect);
 
         Do("tap arrowRight");
         Assert.Equal(1, Page(Utilities));
+        Do("tap upgradeNormal");
+        Assert.Equal(2, PlayerPrefs.GetInt("rockLvl", 0));
+        Assert.Equal(description, Item(Duration).rect);
         // A finger moving left turns to the next page, moving right to the one before; a page turn
         // holds swipes off for 0.2 s.
         Frames(15);

@@ -354,6 +354,18 @@ public class SystemTests : GameTest
         Assert.InRange(scales[60], scales[0] + 0.1f, 0.9f);
         Assert.True(scales.Zip(scales.Skip(1), (a, b) => b >= a).All(up => up));
         Assert.Equal(1f, scales.Last());
+
+        // Paused again while climbing back, a resume from the pause screen restores the physics step.
+        float step = Time.fixedDeltaTime;
+        Do("tap resumeButtonNormal");
+        Do("tap pauseButton");
+        GameConst.resumeGameSlowly();
+        Frames(30);
+        Do("tap resumeButtonNormal");
+        Do("tap pauseButton");
+        Do("tap resumeButtonNormal");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(step, Time.fixedDeltaTime);
     }
 
     [Fact]
