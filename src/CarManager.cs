@@ -134,8 +134,8 @@ public class CarCache
         }
     }
 
-    public void setParent(Transform parentGo)
+    public void setParent(Transform parentTransform)
     {
-        parent = parentGo;
+        parent = parentTransform;
     }
 }

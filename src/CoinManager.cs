@@ -436,9 +436,9 @@ public class CoinCache
         activeIndex = activeIndex > size - 2 ? 0 : activeIndex + 1;
     }
 
-    public void setParent(Transform parentGo)
+    public void setParent(Transform parentTransform)
     {
-        parent = parentGo;
+        parent = parentTransform;
     }
 
     public void ResetCaches()

@@ -199,9 +199,9 @@ public class EnvirnomentCache
         activeIndex = activeIndex > size - 2 ? 0 : activeIndex + 1;
     }
 
-    public void setParent(Transform parentGo)
+    public void setParent(Transform parentTransform)
     {
-        parent = parentGo;
+        parent = parentTransform;
     }
 
     public void RESET()

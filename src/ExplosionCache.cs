@@ -60,8 +60,8 @@ public class ExplosionCache{
 		activeIndex = (activeIndex > size - 2) ? 0 : activeIndex + 1;
 	}
 	
-	public void setParent(Transform parentGo){
-		parent = parentGo;
+	public void setParent(Transform parentTransform){
+		parent = parentTransform;
 	}
 	
 	/// <summary>

@@ -140,11 +140,11 @@ public class PlayerParticleEffects : MonoBehaviour {
         Skid.RenderFor2Sec();
     }
 
-    public void emitFireTrailThisFrame(bool currentValue)
+    public void emitFireTrailThisFrame(bool emit)
     {
-        if(currentValue)
-            fireTailTransform.position = SuperManager.sp.playerManager.players.p[GameConst.activePlayerIndex].transform.position +
-                SuperManager.sp.playerManager.players.p[GameConst.activePlayerIndex].transform.up * .5f + Vector3.forward * .3f;
+        if(emit)
+            fireTailTransform.position = SuperManager.sp.playerManager.players.p[GameConst.activePlayerIndex].position +
+                SuperManager.sp.playerManager.players.p[GameConst.activePlayerIndex].up * .5f + Vector3.forward * .3f;
         else
             fireTailTransform.localPosition = new Vector3(0, -0.66f, -100);
 

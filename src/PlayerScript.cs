@@ -24,7 +24,7 @@ public class PlayerInfo
     // amount
 
     public int noOfRockets;
-    float lastSet;
+    float rocketSetCooldown;
 
     /// <summary>
     /// Writes are ignored within 0.2 seconds of the last accepted one, so several pickups in quick
@@ -33,17 +33,17 @@ public class PlayerInfo
     public int SetNoOfRockets
     {
         get { return noOfRockets; }
-        set { if (lastSet <= 0) { noOfRockets = value; lastSet = .2f; } }
+        set { if (rocketSetCooldown <= 0) { noOfRockets = value; rocketSetCooldown = .2f; } }
     }
 
     /// <summary>
-    /// Runs each Update through updatePowers. lastSet uses Time.deltaTime, while the countdowns use
-    /// GameConst.DeltaTime.
+    /// Runs each Update through updatePowers. rocketSetCooldown uses Time.deltaTime, while the
+    /// countdowns use GameConst.DeltaTime.
     /// </summary>
     public void updateTimeCounters()
     {
-        if (lastSet > 0)
-            lastSet -= Time.deltaTime;
+        if (rocketSetCooldown > 0)
+            rocketSetCooldown -= Time.deltaTime;
 
 
         // magnet
@@ -105,8 +105,8 @@ public class PlayerInfo
 
 
     /// <summary>
-    /// Argument order is ghost, magnet, rock, which differs from the field order; lastSet is left
-    /// untouched.
+    /// Argument order is ghost, magnet, rock, which differs from the field order;
+    /// rocketSetCooldown is left untouched.
     /// </summary>
     public void init(bool isGhost, bool isMagnet, bool isRock, float ghostCountDown, float magnetCountDown, float rockCountDown, int noOfRockets)
     {
@@ -154,7 +154,7 @@ public class PlayerScript : MonoBehaviour
     public bool isDeath;
     public Transform myTransform; //!!caching
     public float velocityZ;
-    float veloZ;
+    float baseVelocityZ;
     public float touchVelocityZ; //! speed up power when tapped (also adding to velocityZ)
     public float accel;
     public float activeDrag;
@@ -168,7 +168,7 @@ public class PlayerScript : MonoBehaviour
     public const float VelocityMax = 60;
     public const float VelocityMin = 30;
 
-    int currentindex;
+    int velocityStageIndex;
     Vector3 TempV3;
     public float boundaryCountDown;
 
@@ -204,7 +204,7 @@ public class PlayerScript : MonoBehaviour
     }
 
     // Update is called once per frame
-    float x;
+    float smoothedTiltY;
     void Update()
     {
 
@@ -214,22 +214,22 @@ public class PlayerScript : MonoBehaviour
 
             if (isPlayerKilledByCar == false)
             {
-                // currentindex 5 means the last stage (55) is reached; the check keeps the index
-                // inside both arrays.
-                if (currentindex < 5)
+                // velocityStageIndex 5 means the last stage (55) is reached; the check keeps the
+                // index inside both arrays.
+                if (velocityStageIndex < 5)
                 {
-                    if ((transform.position.z > (changeVelocitiesAfter[currentindex])))
+                    if ((transform.position.z > (changeVelocitiesAfter[velocityStageIndex])))
                     {
-                        targetVelocityZ = targetVelocities[currentindex];
-                        currentindex++;
+                        targetVelocityZ = targetVelocities[velocityStageIndex];
+                        velocityStageIndex++;
                     }
                 }
 
 
                 // Eases toward the target at a rate of 3 per second; the tap bonus is added on top
                 // and is not eased.
-                veloZ = Mathf.Lerp(veloZ, targetVelocityZ, GameConst.DeltaTime * 3);
-                velocityZ = touchVelocityZ + veloZ;
+                baseVelocityZ = Mathf.Lerp(baseVelocityZ, targetVelocityZ, GameConst.DeltaTime * 3);
+                velocityZ = touchVelocityZ + baseVelocityZ;
 
 
                 touchVelocityZ = 0;
@@ -278,11 +278,11 @@ public class PlayerScript : MonoBehaviour
                 // Tilt yaws the bike by up to 40 degrees and leans it by tilt times 60.
                 myTransform.rotation = Quaternion.Euler(0, -SmoothAcceleration.AccelerationInput().y * 40f, (SmoothAcceleration.AccelerationInput().y * VelocityMax));
 
-                x = Mathf.Lerp(x, SmoothAcceleration.AccelerationInput().y, GameConst.DeltaTime * 10);
+                smoothedTiltY = Mathf.Lerp(smoothedTiltY, SmoothAcceleration.AccelerationInput().y, GameConst.DeltaTime * 10);
 
                 // Sideways speed is minus the smoothed tilt times 30; a tilt of 0.5 gives -15
                 // units per second.
-                velocitySideWays = -x * VelocityMin;
+                velocitySideWays = -smoothedTiltY * VelocityMin;
 
                 // break at boundaries
                 if ((myTransform.position.x >= (6.3f) || myTransform.position.x <= (-6.3f)) && myTransform.position.y < .5f)
@@ -424,14 +424,14 @@ public class PlayerScript : MonoBehaviour
                 carHit.setIsHit(true);
                 Scoring.instance.addCarDestroyed(1);
                 Debug.Log("hi" + Time.time + "   \n " + myTransform.position.z);
-                float x = carHit.myTransform.position.x - myTransform.position.x;
+                float carOffsetX = carHit.myTransform.position.x - myTransform.position.x;
 
                 // Gives the knocked car a z velocity relative to 40; at speed 50 it gets 10.
                 float deltaZ = velocityZ - 40;
 
                 carHit.setTransNRotationDeltaVelocities(
-                    new Vector3(x * 10, 5 + velocityZ / 10, deltaZ),
-                    new Vector3(4, -0.5f * x, -x * 2), -8f);
+                    new Vector3(carOffsetX * 10, 5 + velocityZ / 10, deltaZ),
+                    new Vector3(4, -0.5f * carOffsetX, -carOffsetX * 2), -8f);
 
                 PlayerParticleEffects.instance.plus50();
             }
@@ -513,9 +513,9 @@ public class PlayerScript : MonoBehaviour
             {
                 toggleCounter = 0.2f;
 
-                if (b)
+                if (showingDefaultMaterials)
                 {
-                    b = false;
+                    showingDefaultMaterials = false;
                     foreach (Renderer r in myRenderers)
                     {
                         r.materials = ghostMaterial;
@@ -523,7 +523,7 @@ public class PlayerScript : MonoBehaviour
                 }
                 else
                 {
-                    b = true;
+                    showingDefaultMaterials = true;
                     foreach (Renderer r in myRenderers)
                     {
                         r.materials = defaultMaterials;
@@ -532,7 +532,7 @@ public class PlayerScript : MonoBehaviour
             }
     }
     float toggleCounter;
-    bool b;
+    bool showingDefaultMaterials;
 
     public void changeMaterialToDefault()
     {
@@ -620,9 +620,7 @@ public class PlayerScript : MonoBehaviour
     public void Jump()
     {
         // to be called when jump happens
-        Transform pos = myTransform;
-        pos.position = myTransform.position + new Vector3(  0,0.01f,0);
-        myTransform.position = pos.position;
+        myTransform.position = myTransform.position + new Vector3(  0,0.01f,0);
         velocityY = 10;
 
     }
@@ -696,14 +694,14 @@ public class PlayerScript : MonoBehaviour
         myTransform.position = new Vector3(0, 0, -15); //! acts as start postion..so change this acccordingly to start position
         isPlayerKilledByCar = false;
         isBikeOnRamp = false;
-        currentindex = 0;
+        velocityStageIndex = 0;
         velocityZ = 0;
         velocityY = 0;
         velocitySideWays = 0;
         replaceBackOriginal();
         changeMaterialToDefault();
-        // Each run starts with 4 rockets and no powers; targetVelocityZ and veloZ are not reset
-        // here.
+        // Each run starts with 4 rockets and no powers; targetVelocityZ and baseVelocityZ are not
+        // reset here.
         playerInfo.init(false, false, false, 0, 0, 0, 4);
     }
 

@@ -28,7 +28,7 @@ public class PowerUpCache {
 
     int activeIndex;
 
-    MyBoxCollider returnTemp;
+    MyBoxCollider placedCollider;
 
 	// Use this for initialization
 	public void Initialize () {
@@ -66,11 +66,11 @@ public class PowerUpCache {
         activeIndex = 0;
     }
 
-    // returns collider of the disabled powerup
+    // returns collider of the placed powerup
     public MyBoxCollider BuildPowerUpAt(Vector3 position)
     {
         // Returns the collider just placed, saved before activeIndex moves on.
-        returnTemp=colliders[activeIndex];
+        placedCollider=colliders[activeIndex];
 
         colliders[activeIndex].isEnabled = true;
         myTransforms[activeIndex].position = position;
@@ -83,12 +83,12 @@ public class PowerUpCache {
         {
             rr.enabled = true;
         }
-        return returnTemp;
+        return placedCollider;
     }
 
-    public void setParent(Transform parentGo)
+    public void setParent(Transform parentTransform)
     {
-        parent = parentGo;
+        parent = parentTransform;
     }
 
 }

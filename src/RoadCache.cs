@@ -44,7 +44,7 @@ public class RoadCache{
 		activeIndex = (activeIndex > size - 2) ? 0 : activeIndex + 1;
 	}
 	
-	public void setParent(Transform parentGo){
-		parent = parentGo;
+	public void setParent(Transform parentTransform){
+		parent = parentTransform;
 	}
 }

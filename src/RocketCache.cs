@@ -49,7 +49,7 @@ public class RocketCache{
 		activeIndex = (activeIndex > size - 2) ? 0 : activeIndex + 1;
 	}
 	
-	public void setParent(Transform parentGo){
-		parent = parentGo;
+	public void setParent(Transform parentTransform){
+		parent = parentTransform;
 	}
 }

@@ -6,23 +6,23 @@ using UnityEngine;
 public class coinTestRotation : MonoBehaviour {
 
 	public Material coinMaterial; 
-	private float i;
+	private float theta;
 
 	// Use this for initialization
 	void Start () 
 	{
-		i = 0.0f;
+		theta = 0.0f;
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
-		i = i + 0.04f;
-		if (i > 10.0f)
+		theta = theta + 0.04f;
+		if (theta > 10.0f)
 		{
-			i = 0.0f;
+			theta = 0.0f;
 		}
 	
-		coinMaterial.SetFloat("_Theta", i); 
+		coinMaterial.SetFloat("_Theta", theta); 
 	}
 }
