@@ -7,8 +7,8 @@ using System.IO;
 /// </summary>
 public class MyUILabel{
 	UISprite spr;
-	private MyUILabel(UISprite sp ){
-		spr = sp;
+	private MyUILabel(UISprite sprite ){
+		spr = sprite;
 	}
 
 	public bool hidden{
@@ -61,8 +61,8 @@ public class DeathScreen  {
 	
 	SuperManager sp;
 	UISprite Bg;
-	UISprite coin;
-	UISprite coin2;
+	UISprite coinsIcon;
+	UISprite totalCoinsIcon;
 	UITextInstance coins;
 	UITextInstance score;
 	
@@ -70,8 +70,8 @@ public class DeathScreen  {
 	UITextInstance totalCoins;
 	
 	UIButton moreCoins;
-	UIButton store;
 	UIButton menuButton;
+	UIButton storeButton;
 
 	/// <summary>
 	/// Index order is coin, score, highest score, total coins, each placed 0.1375 of the screen
@@ -144,26 +144,26 @@ public class DeathScreen  {
 		totalCoins = font.addTextInstance ("00", 0, 0);
 		totalCoins.positionFromTop (0.7075f);
 
-		coin = new UISprite();
-		deathToolkit.addSprite(coin);
-		coin.setSpriteImage("coinIcon");
-		coin.setSize(25,18);
+		coinsIcon = new UISprite();
+		deathToolkit.addSprite(coinsIcon);
+		coinsIcon.setSpriteImage("coinIcon");
+		coinsIcon.setSize(25,18);
 		// Parented to the number so it follows it; Show repositions it beside the text each time.
-		coin.parentUIObject = coins;
-		coin.position = new Vector3(0,0,9);
-		coin.positionFromTopRight (0,0);
-		coin.hidden = false;
-		coin.refreshPosition();
+		coinsIcon.parentUIObject = coins;
+		coinsIcon.position = new Vector3(0,0,9);
+		coinsIcon.positionFromTopRight (0,0);
+		coinsIcon.hidden = false;
+		coinsIcon.refreshPosition();
 
-		coin2 = new UISprite();
-		deathToolkit.addSprite(coin2);
-		coin2.setSpriteImage("coinIcon");
-		coin2.setSize(25,18);
-		coin2.parentUIObject = totalCoins;
-		coin2.position = new Vector3(0,0,9);
-		coin2.positionFromTopRight (0,0);
-		coin2.hidden = false;
-		coin2.refreshPosition();
+		totalCoinsIcon = new UISprite();
+		deathToolkit.addSprite(totalCoinsIcon);
+		totalCoinsIcon.setSpriteImage("coinIcon");
+		totalCoinsIcon.setSize(25,18);
+		totalCoinsIcon.parentUIObject = totalCoins;
+		totalCoinsIcon.position = new Vector3(0,0,9);
+		totalCoinsIcon.positionFromTopRight (0,0);
+		totalCoinsIcon.hidden = false;
+		totalCoinsIcon.refreshPosition();
 
 		
 		
@@ -173,10 +173,10 @@ public class DeathScreen  {
 		restartButton.positionFromTopLeft (0.835f,0);
 		restartButton.highlightedTouchOffsets = new UIEdgeOffsets(10);
 		
-		store = UIButton.create(deathToolkit, "menuButtonNormal", "menuButtonSelect", 0, 0);
-		store.allowTouchBeganWhenMovedOver=true;
-		store.positionFromTopRight (0.835f,0);
-		store.highlightedTouchOffsets = new UIEdgeOffsets(10);
+		menuButton = UIButton.create(deathToolkit, "menuButtonNormal", "menuButtonSelect", 0, 0);
+		menuButton.allowTouchBeganWhenMovedOver=true;
+		menuButton.positionFromTopRight (0.835f,0);
+		menuButton.highlightedTouchOffsets = new UIEdgeOffsets(10);
 
 		
 		moreCoins = UIButton.create(deathToolkit, "freecoinsNormal", "freecoinsHover", 0, 0);
@@ -185,18 +185,18 @@ public class DeathScreen  {
 		moreCoins.highlightedTouchOffsets = new UIEdgeOffsets(10);
 
 		
-		menuButton = UIButton.create(deathToolkit, "storeButtonNormal", "storebuttonHover", 0, 0,0);
-		menuButton.allowTouchBeganWhenMovedOver=true;
-		menuButton.positionFromTopLeft (0.145f,0.5520833f);
-		menuButton.highlightedTouchOffsets = new UIEdgeOffsets(10);
+		storeButton = UIButton.create(deathToolkit, "storeButtonNormal", "storebuttonHover", 0, 0,0);
+		storeButton.allowTouchBeganWhenMovedOver=true;
+		storeButton.positionFromTopLeft (0.145f,0.5520833f);
+		storeButton.highlightedTouchOffsets = new UIEdgeOffsets(10);
 		
 		
 
 		// Each handler is wrapped in a lambda to fit the button event signature.
-		menuButton.onTouchUp += (obj)=>store_OnTouchUp(obj);
+		storeButton.onTouchUp += (obj)=>store_OnTouchUp(obj);
 		restartButton.onTouchUp += (obj)=>restartButton_OnTouchUp(obj);
 		moreCoins.onTouchUp += (obj)=>moreCoins_OnTouchUp(obj);
-		store.onTouchUp += (obj)=>menuButton_OnTouchUp(obj);
+		menuButton.onTouchUp += (obj)=>menuButton_OnTouchUp(obj);
 	}
 	public void cameraChangeButton_OnTouchUp(object sender){
 		CameraFollow.instance.ChangeCam(CamConfig.GiveNextCam());
@@ -236,11 +236,11 @@ public class DeathScreen  {
 	public void Hide(){
 		IsScreenHidden = true;
 		Bg.hidden = true;
-		coin.hidden = true;
-		coin2.hidden = true;
-		store.hidden = true;
-		moreCoins.hidden = true;
+		coinsIcon.hidden = true;
+		totalCoinsIcon.hidden = true;
 		menuButton.hidden = true;
+		moreCoins.hidden = true;
+		storeButton.hidden = true;
 		restartButton.hidden = true;
 
 		coin_score_highS_totCoin [0].hidden = true;
@@ -264,11 +264,11 @@ public class DeathScreen  {
 		deathToolkit.myTransform.position = new Vector3(0,0,0);
 
 		Bg.hidden = false;
-		coin.hidden = false;
-		coin2.hidden = false;
-		store.hidden = false;
-		moreCoins.hidden = false;
+		coinsIcon.hidden = false;
+		totalCoinsIcon.hidden = false;
 		menuButton.hidden = false;
+		moreCoins.hidden = false;
+		storeButton.hidden = false;
 		restartButton.hidden = false;
 
 		// Read after the run has ended, so the values are final and the best score already holds
@@ -283,8 +283,8 @@ public class DeathScreen  {
 		coin_score_highS_totCoin [3].hidden = false;
 		// Places the icon one icon width left of the number and half a text height down, both
 		// icons using the total-coins height.
-		coin.position = coins.position - (coin.width) * Vector3.right - ((totalCoins.height/2)*Vector3.up);
-		coin2.position = totalCoins.position - (coin2.width) * Vector3.right - ((totalCoins.height/2)*Vector3.up);
+		coinsIcon.position = coins.position - (coinsIcon.width) * Vector3.right - ((totalCoins.height/2)*Vector3.up);
+		totalCoinsIcon.position = totalCoins.position - (totalCoinsIcon.width) * Vector3.right - ((totalCoins.height/2)*Vector3.up);
 		score.hidden = false;
 		coins.hidden = false;
 		highestScore.hidden = false;

@@ -27,7 +27,7 @@ public class Envirnoment : MonoBehaviour {
     private Vector3 envirnomentBuildPosition = new Vector3(0f, 0f, 0f);
 
     private float previousEnvirnomentChangeAt;
-    private float timer2 = 0;
+    private float timeInChangeWindow = 0;
 
     void Awake()
     {
@@ -51,22 +51,22 @@ public class Envirnoment : MonoBehaviour {
     {
         if (!_STOP)
         {
-            bool alreadyChanged = true;
+            bool canChange = true;
             // A change is considered only once the build point is more than
             // MIN_ENVIRNOMENT_DISTANCE past the last change mark.
             if (envirnomentBuildPosition.z - previousEnvirnomentChangeAt > MIN_ENVIRNOMENT_DISTANCE)
             {
                 if (envirnomentBuildPosition.z - previousEnvirnomentChangeAt < MIN_ENVIRNOMENT_DISTANCE + 400)
                 {
-                    timer2 += GameConst.DeltaTime;
-                    if (alreadyChanged && Random.Range(1, 5) == 4)
+                    timeInChangeWindow += GameConst.DeltaTime;
+                    if (canChange && Random.Range(1, 5) == 4)
                     {
-                        if (timer2 > 4)
+                        if (timeInChangeWindow > 4)
                         {
                             toggleEnvirnoment();
                             previousEnvirnomentChangeAt = envirnomentBuildPosition.z + 50;
-                            alreadyChanged = false;
-                            timer2 = 0;
+                            canChange = false;
+                            timeInChangeWindow = 0;
                         }
                     }
                 }
@@ -75,8 +75,8 @@ public class Envirnoment : MonoBehaviour {
                 // switches scenery and moves the mark to 1300.
                 if (envirnomentBuildPosition.z - previousEnvirnomentChangeAt > MAX_ENVIRNOMENT_DISTANCE)
                 {
-                    alreadyChanged = true;
-                    timer2 = 0;
+                    canChange = true;
+                    timeInChangeWindow = 0;
                     previousEnvirnomentChangeAt = envirnomentBuildPosition.z + 100;
                     toggleEnvirnoment();
                 }

@@ -42,7 +42,7 @@ public class GameConst : MonoBehaviour {
 
     public static Prefrences pref;
 
-    public static GameRuningState grs;
+    public static GameRuningState runningState;
 
     void Awake()
     {
@@ -59,7 +59,7 @@ public class GameConst : MonoBehaviour {
         _fixedDeltaTime = 0;
 		// Captured once at start; slow resume scales from this value and restores it.
 		defaultFixedDeltaTime = Time.fixedDeltaTime;
-        grs = GameRuningState.RUNNING;
+        runningState = GameRuningState.RUNNING;
         Time.timeScale = 1;
     }
 
@@ -68,7 +68,7 @@ public class GameConst : MonoBehaviour {
         DeltaTime = Time.deltaTime;
         SmoothAcceleration.smoothUpdate(Input.acceleration);
 		
-        switch (grs)
+        switch (runningState)
         {
             case GameRuningState.IS_RESUMING:
                 // Lerp from ts to ts + 1 by 0.005 adds 0.005 per frame. Climbing from 0 past 0.90
@@ -81,7 +81,7 @@ public class GameConst : MonoBehaviour {
                 {
                     Time.timeScale = 1;
                     Time.fixedDeltaTime = defaultFixedDeltaTime;
-                    grs = GameRuningState.RUNNING;
+                    runningState = GameRuningState.RUNNING;
                 }
                 break;
         }
@@ -94,31 +94,31 @@ public class GameConst : MonoBehaviour {
 
     public static void pauseGame()
     {
-        if (grs != GameRuningState.PAUSED)
+        if (runningState != GameRuningState.PAUSED)
         {
             Time.timeScale = 0;
             // Zeroed at once so code that reads DeltaTime later this frame stops too. Update then
             // refreshes it from Time.deltaTime, which is 0 while timeScale is 0.
             DeltaTime = 0;
-            grs = GameRuningState.PAUSED;
+            runningState = GameRuningState.PAUSED;
         }
     }
 
     public static void resumeGame()
     {
-        if (grs == GameRuningState.PAUSED)
+        if (runningState == GameRuningState.PAUSED)
         {
             Time.timeScale = 1;
             Time.fixedDeltaTime = defaultFixedDeltaTime;
-            grs = GameRuningState.RUNNING;
+            runningState = GameRuningState.RUNNING;
         }
     }
 
     public static void resumeGameSlowly()
     {
-        if (grs == GameRuningState.PAUSED)
+        if (runningState == GameRuningState.PAUSED)
         {
-            grs = GameRuningState.IS_RESUMING;
+            runningState = GameRuningState.IS_RESUMING;
         }
     }
 

@@ -29,7 +29,7 @@ public class HUD  {
 	SuperManager sp;
 
 	public bool IsScreenHidden =  true;
-	int tempRocketCount;
+	int rocketCount;
 	int spriteIndex;
 
 
@@ -40,7 +40,7 @@ public class HUD  {
 		this.sp = sp;
 		instance = this;
 	}
-	UIButton[] speedoMeterSprite2 = new UIButton[10];
+	UIButton[] speedoMeterSprites = new UIButton[10];
 	int newIndex = 2;
 	public void Create(UIToolkit Toolkit){
 		IsScreenHidden = false;
@@ -49,9 +49,9 @@ public class HUD  {
 		BigFont = new UIText (hudKit, "HudScore", "HudScore");
 
 		for(int i = 2 ; i < 10; ++i){
-			speedoMeterSprite2[i] = UIButton.create (hudKit, "blink"+i, "blink"+i,0,0);
-			speedoMeterSprite2[i].positionFromBottomRight (75.0f/800,0);
-			speedoMeterSprite2[i].refreshPosition();
+			speedoMeterSprites[i] = UIButton.create (hudKit, "blink"+i, "blink"+i,0,0);
+			speedoMeterSprites[i].positionFromBottomRight (75.0f/800,0);
+			speedoMeterSprites[i].refreshPosition();
 		}
 
 		speedDial = UIButton.create (hudKit, "speedometer", "speedometer",0,0,0);
@@ -161,7 +161,7 @@ public class HUD  {
 
 
 		for(int i = 2; i <10;++i){
-			speedoMeterSprite2[i].hidden = true;
+			speedoMeterSprites[i].hidden = true;
 		}
 		spriteIndex = 0;
 
@@ -200,7 +200,7 @@ public class HUD  {
 		if(!score.hidden){
 			score.text = Math.Truncate(Scoring.instance.Score).ToString();
 		coins.text = Scoring.instance.Coins.ToString();
-		tempRocketCount = SuperManager.sp.playerManager.players.playerScript[GameConst.activePlayerIndex].playerInfo.noOfRockets;
+		rocketCount = SuperManager.sp.playerManager.players.playerScript[GameConst.activePlayerIndex].playerInfo.noOfRockets;
 		// velocityZ times 2.23694 converts metres per second to mph, then 1.2 inflates the figure;
 		// 20 m/s shows 53.
 		speed.text = ((int)(SuperManager.sp.playerManager.players.playerScript[GameConst.activePlayerIndex].velocityZ*2.23694f*1.2)).ToString();
@@ -212,16 +212,16 @@ public class HUD  {
 		if(newIndex != spriteIndex ){
 			spriteIndex = newIndex;
 			for(int i = 2; i <10;++i){
-				if(i == spriteIndex)speedoMeterSprite2[i].hidden = false;
-				else speedoMeterSprite2[i].hidden = true;
+				if(i == spriteIndex)speedoMeterSprites[i].hidden = false;
+				else speedoMeterSprites[i].hidden = true;
 			}
 		}
 
 		coin.position = coins.position - (coin.width) * Vector3.right - (coins.height * Vector3.up);
 
 				// A negative rocket count leaves the rocket counter blank.
-				if(tempRocketCount > -1){
-						rockets.text = tempRocketCount.ToString();}
+				if(rocketCount > -1){
+						rockets.text = rocketCount.ToString();}
 				else{
 						rockets.text = string.Empty;
 				}

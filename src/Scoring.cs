@@ -27,17 +27,17 @@ public class Scoring : MonoBehaviour {
 		get {return _coins;}
 	}
 	
-	public void addCarDestroyed(double c){
-		_carsDestroyed += c;
+	public void addCarDestroyed(double count){
+		_carsDestroyed += count;
 	}
 	
 	public void addBonus(float bonus){
 		_bonusScore += bonus;		
 	}
 	
-	public void addCoins(int coin){
+	public void addCoins(int amount){
 		//increase coins
-		_coins += coin;
+		_coins += amount;
 	}
 	
 	void Start () {
@@ -88,7 +88,7 @@ public class Scoring : MonoBehaviour {
 			// Each part is weighted, then the sum is tripled. With 2 cars, 10 coins, z at 400 and
 			// no bonus: (200 + 400 + 20) * 3 = 1860. It is recomputed every frame, so distance
 			// counts only as current z.
-			_score = (_bonusScore +(_powerups * 50) + (_carsDestroyed * 100) +((double)(pm.players.playerScript[GameConst.activePlayerIndex].myTransform.position.z)) + (Coins * 2)) * 3;		
+			_score = (_bonusScore +(_powerups * 50) + (_carsDestroyed * 100) + pm.players.playerScript[GameConst.activePlayerIndex].myTransform.position.z + (Coins * 2)) * 3;		
 		} 	
 	}
 }

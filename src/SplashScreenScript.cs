@@ -5,7 +5,7 @@ public class SplashScreenScript : MonoBehaviour
 {
     private const float WIDTH = 480f;
     private const float HEIGHT = 800f;
-    private Mesh m;
+    private Mesh splashMesh;
 
     private Vector3[] vertices = new Vector3[4]
     {
@@ -40,12 +40,11 @@ public class SplashScreenScript : MonoBehaviour
         projectionMatrix.m00 = 2f / WIDTH;
         projectionMatrix.m11 = 2f / HEIGHT;
         camera.projectionMatrix = projectionMatrix;
-        m = new Mesh();
-        m.vertices = vertices;
-        m.uv = uv;
-        m.triangles = triangles;
-        MeshFilter component = transform.GetComponent<MeshFilter>();
-        component.mesh = m;
+        splashMesh = new Mesh();
+        splashMesh.vertices = vertices;
+        splashMesh.uv = uv;
+        splashMesh.triangles = triangles;
+        transform.GetComponent<MeshFilter>().mesh = splashMesh;
     }
 
     private IEnumerator Start()

@@ -29,7 +29,7 @@ public class StateSoundManager : MonoBehaviour{
         // not stop sounds already playing here.
         if(!_STOP){
             if(GameConst.pref.Sfx){
-                if(GameConst.grs != GameConst.GameRuningState.PAUSED){
+                if(GameConst.runningState != GameConst.GameRuningState.PAUSED){
                     // Volume is read only when a sound starts, so a volume change affects only its
                     // next start.
                     if(players.playerScript[GameConst.activePlayerIndex].playerInfo.isGhost){
@@ -84,7 +84,7 @@ public class StateSoundManager : MonoBehaviour{
         }
         
         // Runs whatever _STOP or Sfx say, so a halted game always silences every source.
-        if(GameConst.grs == GameConst.GameRuningState.PAUSED){
+        if(GameConst.runningState == GameConst.GameRuningState.PAUSED){
             if(ghostAudioSource.isPlaying){
                 ghostAudioSource.Stop();
                 ghostAudioSource.volume = 0f;

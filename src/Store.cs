@@ -30,7 +30,7 @@ public UIToggleButton[] equipButtons=new UIToggleButton[2];
 private UIScrollableHorizontalLayout bikeScrollable;
 private UIScrollableHorizontalLayout utilScrollable;
 
-UITextureInfo t;
+UITextureInfo emptyTextureInfo;
 
 private SuperManager sp;
 
@@ -106,10 +106,10 @@ public bool IsScreenHidden;
 		rightButton.refreshPosition();
 		rightButton.parentUIObject=Bg;
 		
-		t=new UITextureInfo();
+		emptyTextureInfo=new UITextureInfo();
 		// The size of the "empty" sprite is read here because both scrollables are sized from it.
 		// The read must come before the two create calls below.
-		storeToolkit.textureDetails.TryGetValue("empty",out t);
+		storeToolkit.textureDetails.TryGetValue("empty",out emptyTextureInfo);
 		
 		
 		createBikeScrollableChilds();
@@ -285,7 +285,7 @@ public bool IsScreenHidden;
 		
 		bikeScrollable.alignMode=UIAbstractContainer.UIContainerAlignMode.Center;
 		bikeScrollable.positionFromTopLeft(0.325f,3.0f/36);
-		bikeScrollable.setSize(t.sourceSize.x,t.sourceSize.y);
+		bikeScrollable.setSize(emptyTextureInfo.sourceSize.x,emptyTextureInfo.sourceSize.y);
 		bikeScrollable.hidden=false;
 		
 		bikeScrollable.refreshAnchorInformation();
@@ -304,7 +304,7 @@ public bool IsScreenHidden;
 					// before any text instance here is created so their layout uses it.
 					UIText.ASCII_LINEHEIGHT_REFERENCE=56;
 					
-					UITextInstance bikeName=fontPriceCoins.addTextInstance(StoreItems._BikeNames[0].ToString(),0,0);
+					UITextInstance bikeName=fontPriceCoins.addTextInstance(StoreItems._BikeNames[0],0,0);
 					bikeName.positionFromTopLeft(0,0.041666668f);
 					bikeName.parentUIObject=container;
 					bikeName.refreshAnchorInformation();
@@ -339,7 +339,7 @@ public bool IsScreenHidden;
 					
 				}
 				else if(i==1){
-					UITextInstance bikeName=fontPriceCoins.addTextInstance(StoreItems._BikeNames[1].ToString(),0,0);
+					UITextInstance bikeName=fontPriceCoins.addTextInstance(StoreItems._BikeNames[1],0,0);
 					bikeName.positionFromTopLeft(0,0.041666668f);
 					bikeName.parentUIObject=container;
 					bikeName.refreshAnchorInformation();
@@ -421,7 +421,7 @@ public bool IsScreenHidden;
 					
 				}
 				else if(i==2){
-					UITextInstance bikeName=fontPriceCoins.addTextInstance(StoreItems._BikeNames[2].ToString(),0,0);
+					UITextInstance bikeName=fontPriceCoins.addTextInstance(StoreItems._BikeNames[2],0,0);
 					bikeName.positionFromTopLeft(0,0.041666668f);
 					bikeName.parentUIObject=container;
 					bikeName.refreshAnchorInformation();
@@ -467,7 +467,7 @@ public bool IsScreenHidden;
 		
 		utilScrollable.alignMode=UIAbstractContainer.UIContainerAlignMode.Center;
 		utilScrollable.positionFromTopLeft(0.325f,3.0f/36);
-		utilScrollable.setSize(t.sourceSize.x,t.sourceSize.y);
+		utilScrollable.setSize(emptyTextureInfo.sourceSize.x,emptyTextureInfo.sourceSize.y);
 		utilScrollable.hidden=false;
 		
 		utilScrollable.refreshAnchorInformation();
@@ -481,17 +481,17 @@ public bool IsScreenHidden;
 			container=UIButton.create(storeToolkit,"empty","empty");
 			if(i==0){
 				
-				UITextInstance utilName=fontPriceCoins.addTextInstance(StoreItems._MagnetName.ToString(),0,0);
+				UITextInstance utilName=fontPriceCoins.addTextInstance(StoreItems._MagnetName,0,0);
 				utilName.positionFromTopLeft(0,1f/48);
 				utilName.parentUIObject=container;
 
-				UITextInstance bikePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
+				UITextInstance upgradePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
 				// At level 4 there is no next price, so the price text stays empty and is never
 				// attached to the container.
 				if(GameConst.pref.MagnetLvl<4){
-					bikePrice.text=StoreItems._MagnetPrice[GameConst.pref.MagnetLvl-1].ToString();
-					bikePrice.positionFromTopRight(0,0.16666667f);
-					bikePrice.parentUIObject=container;
+					upgradePrice.text=StoreItems._MagnetPrice[GameConst.pref.MagnetLvl-1].ToString();
+					upgradePrice.positionFromTopRight(0,0.16666667f);
+					upgradePrice.parentUIObject=container;
 				}
 				
 				
@@ -516,11 +516,11 @@ public bool IsScreenHidden;
 				upgradeFill.positionFromTopLeft(0.41125f,1f/96);
 				
 				
-				UIButton upgradeProgress=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
-				upgradeProgress.positionFromTopLeft(0.40625f,0);
-				upgradeProgress.parentUIObject=container;
-				upgradeProgress.refreshAnchorInformation();
-				upgradeProgress.refreshPosition();
+				UIButton upgradeBarFrame=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
+				upgradeBarFrame.positionFromTopLeft(0.40625f,0);
+				upgradeBarFrame.parentUIObject=container;
+				upgradeBarFrame.refreshAnchorInformation();
+				upgradeBarFrame.refreshPosition();
 				
 				upgradeFill.parentUIObject=container;
 				upgradeFill.refreshAnchorInformation();
@@ -551,12 +551,12 @@ public bool IsScreenHidden;
 						// Reaching level 4 clears the price, because no higher price entry exists
 						// to show.
 						if(GameConst.pref.MagnetLvl==4){	
-						bikePrice.text=string.Empty;	
-							bikePrice.positionFromTop(10);
+						upgradePrice.text=string.Empty;	
+							upgradePrice.positionFromTop(10);
 						}
 						else{
 				
-						bikePrice.text=StoreItems._MagnetPrice[GameConst.pref.MagnetLvl-1].ToString();
+						upgradePrice.text=StoreItems._MagnetPrice[GameConst.pref.MagnetLvl-1].ToString();
 						}
 					}else{
 							ShowDialog();
@@ -584,11 +584,11 @@ public bool IsScreenHidden;
 				utilName.positionFromTopLeft(0,0);
 				utilName.parentUIObject=container;
 
-				UITextInstance bikePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
+				UITextInstance upgradePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
 				if(GameConst.pref.RockLvl<4){
-					bikePrice.text=StoreItems._RockPrice[GameConst.pref.RockLvl-1].ToString();
-					bikePrice.positionFromTopRight(0,0.16666667f);
-					bikePrice.parentUIObject=container;
+					upgradePrice.text=StoreItems._RockPrice[GameConst.pref.RockLvl-1].ToString();
+					upgradePrice.positionFromTopRight(0,0.16666667f);
+					upgradePrice.parentUIObject=container;
 				}
 			
 				
@@ -603,11 +603,11 @@ public bool IsScreenHidden;
 				upgradeFill.positionFromTopLeft(0.41125f,1f/96);
 				
 				
-				UIButton upgradeProgress=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
-				upgradeProgress.positionFromTopLeft(0.40625f,0);
-				upgradeProgress.parentUIObject=container;
-				upgradeProgress.refreshAnchorInformation();
-				upgradeProgress.refreshPosition();
+				UIButton upgradeBarFrame=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
+				upgradeBarFrame.positionFromTopLeft(0.40625f,0);
+				upgradeBarFrame.parentUIObject=container;
+				upgradeBarFrame.refreshAnchorInformation();
+				upgradeBarFrame.refreshPosition();
 				
 				upgradeFill.parentUIObject=container;
 				upgradeFill.refreshAnchorInformation();
@@ -631,12 +631,12 @@ public bool IsScreenHidden;
 						upgradeFill.value=(GameConst.pref.RockLvl-1)*0.335f;
 						GameConst.pref.savePrefs();
 						if(GameConst.pref.RockLvl==4){	
-							bikePrice.text=string.Empty;	
-							bikePrice.positionFromTop(10);
+							upgradePrice.text=string.Empty;	
+							upgradePrice.positionFromTop(10);
 							}
 							else{
 							
-							bikePrice.text=StoreItems._RockPrice[GameConst.pref.RockLvl-1].ToString();
+							upgradePrice.text=StoreItems._RockPrice[GameConst.pref.RockLvl-1].ToString();
 							}
 					}else{
 							ShowDialog();
@@ -660,11 +660,11 @@ public bool IsScreenHidden;
 				utilName.positionFromTopLeft(0,0);
 				utilName.parentUIObject=container;
 	
-				UITextInstance bikePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
+				UITextInstance upgradePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
 				if(GameConst.pref.GhostLvl<4){
-					bikePrice.text=StoreItems._GhostPrice[GameConst.pref.GhostLvl-1].ToString();
-					bikePrice.positionFromTopRight(0,0.16666667f);
-					bikePrice.parentUIObject=container;
+					upgradePrice.text=StoreItems._GhostPrice[GameConst.pref.GhostLvl-1].ToString();
+					upgradePrice.positionFromTopRight(0,0.16666667f);
+					upgradePrice.parentUIObject=container;
 				}
 				
 				
@@ -679,12 +679,12 @@ public bool IsScreenHidden;
 				upgradeFill.positionFromTopLeft(0.41125f,1f/96);
 				
 				
-				UIButton upgradeProgress=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
-				upgradeProgress.positionFromTopLeft(0.40625f,0);
-				upgradeProgress.parentUIObject=container;
-				upgradeProgress.refreshAnchorInformation();
-				upgradeProgress.refreshPosition();
-				upgradeProgress.onTouchUp+=delegate(UIButton obj) {
+				UIButton upgradeBarFrame=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
+				upgradeBarFrame.positionFromTopLeft(0.40625f,0);
+				upgradeBarFrame.parentUIObject=container;
+				upgradeBarFrame.refreshAnchorInformation();
+				upgradeBarFrame.refreshPosition();
+				upgradeBarFrame.onTouchUp+=delegate(UIButton obj) {
 				};
 				
 				upgradeFill.parentUIObject=container;
@@ -709,12 +709,12 @@ public bool IsScreenHidden;
 						GameConst.pref.savePrefs();
 						if(GameConst.pref.GhostLvl==4){
 							
-							bikePrice.text=string.Empty;	
-							bikePrice.positionFromTop(10);
+							upgradePrice.text=string.Empty;	
+							upgradePrice.positionFromTop(10);
 						}
 						else{
 							
-							bikePrice.text=StoreItems._GhostPrice[GameConst.pref.GhostLvl-1].ToString();
+							upgradePrice.text=StoreItems._GhostPrice[GameConst.pref.GhostLvl-1].ToString();
 						}
 					}else{
 							ShowDialog();
@@ -737,11 +737,11 @@ public bool IsScreenHidden;
 				utilName.positionFromTopLeft(0,0);
 				utilName.parentUIObject=container;
 				
-				UITextInstance bikePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
+				UITextInstance upgradePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
 				if(GameConst.pref.RocketLvl<4){
-					bikePrice.text=StoreItems._RocketPrice[GameConst.pref.RocketLvl-1].ToString();
-					bikePrice.positionFromTopRight(0,0.16666667f);
-					bikePrice.parentUIObject=container;
+					upgradePrice.text=StoreItems._RocketPrice[GameConst.pref.RocketLvl-1].ToString();
+					upgradePrice.positionFromTopRight(0,0.16666667f);
+					upgradePrice.parentUIObject=container;
 				}
 
 				
@@ -757,12 +757,12 @@ public bool IsScreenHidden;
 				upgradeFill.positionFromTopLeft(0.41125f,1f/96);
 				
 				
-				UIButton upgradeProgress=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
-				upgradeProgress.positionFromTopLeft(0.40625f,0);
-				upgradeProgress.parentUIObject=container;
-				upgradeProgress.refreshAnchorInformation();
-				upgradeProgress.refreshPosition();
-				upgradeProgress.onTouchUp+=delegate(UIButton obj) {
+				UIButton upgradeBarFrame=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
+				upgradeBarFrame.positionFromTopLeft(0.40625f,0);
+				upgradeBarFrame.parentUIObject=container;
+				upgradeBarFrame.refreshAnchorInformation();
+				upgradeBarFrame.refreshPosition();
+				upgradeBarFrame.onTouchUp+=delegate(UIButton obj) {
 				};
 				
 				upgradeFill.parentUIObject=container;
@@ -786,12 +786,12 @@ public bool IsScreenHidden;
 						upgradeFill.value=(GameConst.pref.RocketLvl-1)*0.335f;	
 						if(GameConst.pref.RocketLvl==4){
 							
-							bikePrice.text=string.Empty;	
-							bikePrice.positionFromTop(10);
+							upgradePrice.text=string.Empty;	
+							upgradePrice.positionFromTop(10);
 						}
 						else{
 							
-							bikePrice.text=StoreItems._RocketPrice[GameConst.pref.RocketLvl-1].ToString();
+							upgradePrice.text=StoreItems._RocketPrice[GameConst.pref.RocketLvl-1].ToString();
 						}
 					}else{
 							ShowDialog();
@@ -813,12 +813,12 @@ public bool IsScreenHidden;
 				utilName.positionFromTopLeft(0,0);
 				utilName.parentUIObject=container;
 				
-				UITextInstance bikePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
+				UITextInstance upgradePrice=fontPriceCoins.addTextInstance(string.Empty,0,0);
 				
 				if(GameConst.pref.Coin2Lvl<4){
-					bikePrice.text=StoreItems._Coin2Price[GameConst.pref.Coin2Lvl-1].ToString();
-					bikePrice.positionFromTopRight(0,0.16666667f);
-					bikePrice.parentUIObject=container;
+					upgradePrice.text=StoreItems._Coin2Price[GameConst.pref.Coin2Lvl-1].ToString();
+					upgradePrice.positionFromTopRight(0,0.16666667f);
+					upgradePrice.parentUIObject=container;
 				}
 
 				UITextInstance utilDescription=fontDescription.addTextInstance(StoreItems._Coin2Discription[GameConst.pref.Coin2Lvl-1],0,0,1,1,Color.white,UITextAlignMode.Center,UITextVerticalAlignMode.Middle);
@@ -832,12 +832,12 @@ public bool IsScreenHidden;
 				upgradeFill.positionFromTopLeft(0.41125f,1f/96);
 				
 				
-				UIButton upgradeProgress=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
-				upgradeProgress.positionFromTopLeft(0.40625f,0);
-				upgradeProgress.parentUIObject=container;
-				upgradeProgress.refreshAnchorInformation();
-				upgradeProgress.refreshPosition();
-				upgradeProgress.onTouchUp+=delegate(UIButton obj) {
+				UIButton upgradeBarFrame=UIButton.create(storeToolkit,"upgradebar","upgradebar",0,0,-6);
+				upgradeBarFrame.positionFromTopLeft(0.40625f,0);
+				upgradeBarFrame.parentUIObject=container;
+				upgradeBarFrame.refreshAnchorInformation();
+				upgradeBarFrame.refreshPosition();
+				upgradeBarFrame.onTouchUp+=delegate(UIButton obj) {
 				};
 				upgradeFill.parentUIObject=container;
 				upgradeFill.refreshAnchorInformation();
@@ -860,12 +860,12 @@ public bool IsScreenHidden;
 						GameConst.pref.savePrefs();
 						if(GameConst.pref.Coin2Lvl==4){
 							
-							bikePrice.text=string.Empty;	
-							bikePrice.positionFromTop(10);
+							upgradePrice.text=string.Empty;	
+							upgradePrice.positionFromTop(10);
 						}
 						else{
 							
-							bikePrice.text=StoreItems._Coin2Price[GameConst.pref.Coin2Lvl-1].ToString();
+							upgradePrice.text=StoreItems._Coin2Price[GameConst.pref.Coin2Lvl-1].ToString();
 						}
 					}else{
 							ShowDialog();
@@ -898,8 +898,8 @@ public bool IsScreenHidden;
 	/// <summary>
 	/// Index 0 shows bikes and any other index is ignored except 1, which shows utilities.
 	/// </summary>
-	void TabButton_OnTouchUp (object sender,int i) {
-		switch (i) {
+	void TabButton_OnTouchUp (object sender,int tabIndex) {
+		switch (tabIndex) {
 			case 0:
 				
 				BikeTab();
