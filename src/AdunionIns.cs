@@ -8,17 +8,17 @@ public class AdunionIns
 {
     AndroidJavaClass mAdUnionCls;
 
-    private static AdunionIns mInstrance = null;
+    private static AdunionIns mInstance = null;
 
     public static AdunionIns Instance
     {
         get
         {
-            if (mInstrance == null)
+            if (mInstance == null)
             {
-                mInstrance = new AdunionIns();
+                mInstance = new AdunionIns();
             }
-            return mInstrance;
+            return mInstance;
         }
     }
 

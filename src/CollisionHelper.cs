@@ -7,27 +7,27 @@ using UnityEngine;
 public class CollisionHelper : MonoBehaviour {
 
     public static int noOfFramesToSkip;
-    static int temp;
+    static int framesLeftToSkip;
 
     /// <summary>
     /// Called once per FixedUpdate; the counter stops at zero and never goes negative.
     /// </summary>
     public static void MyUpdate()
     {
-        if (temp > 0)
+        if (framesLeftToSkip > 0)
         {
-            temp--;
+            framesLeftToSkip--;
         }
     }
 
     public static void Hit()
     {
         // With 16 frames to skip, no opted-in collider reports a hit for the next 16 fixed steps.
-        temp = noOfFramesToSkip;
+        framesLeftToSkip = noOfFramesToSkip;
     }
 
     public static bool IsCalculationAllowed()
     {
-        return temp == 0;
+        return framesLeftToSkip == 0;
     }
 }

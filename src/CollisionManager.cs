@@ -96,17 +96,17 @@ public class CollisionManager : MonoBehaviour {
 
     void checkCollision_Coin()
     {
-        Vector3 c;
+        Vector3 coinPosition;
         for (int i = 0; i < noOfCoinCaches; i++)
         {
             for (int j = 0; j < coinCaches[i].size; j++)
             {
                 if (coinCaches[i].isEnabled[j])
                 {
-                    c = coinCaches[i].coinTransform[j].position;
+                    coinPosition = coinCaches[i].coinTransform[j].position;
                     // Coins use a fixed 1x1x1 box around their position against the active bike
                     // only; inactive riders never collect.
-                    if (bikeColliders[GameConst.activePlayerIndex].checkLooseCollision(c,1f,1f,1f))
+                    if (bikeColliders[GameConst.activePlayerIndex].checkLooseCollision(coinPosition,1f,1f,1f))
                     {
                         // The coin is disabled before scoring, so it cannot count twice in later
                         // steps.

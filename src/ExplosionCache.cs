@@ -50,8 +50,7 @@ public class ExplosionCache{
 		// Placed 5 units ahead of the car; after that UpdateExplosion keeps it 1.5 units along the
 		// car's facing.
 		objects[activeIndex].transform.position = car2Follow.position + Vector3.forward * 5.0f;
-		ParticleEmitter[] pes = objects[activeIndex].GetComponentsInChildren<ParticleEmitter>();
-		foreach(ParticleEmitter pe in pes){
+		foreach(ParticleEmitter pe in objects[activeIndex].GetComponentsInChildren<ParticleEmitter>()){
 			// Emits a fixed burst of 30 particles on each emitter in the prefab.
 			pe.Emit(30);
 		}
@@ -71,9 +70,7 @@ public class ExplosionCache{
 	public void UpdateExplosion(){
 		for(int i = 0 ; i < size; i++){
 			if(isFollowing[i]){
-				Vector3 futurePositionExpansion;
-				futurePositionExpansion = carFollowTransform[i].rotation * (Vector3.forward * 1.5f);
-				objects[i].transform.position =  carFollowTransform[i].position + futurePositionExpansion;
+				objects[i].transform.position =  carFollowTransform[i].position + carFollowTransform[i].rotation * (Vector3.forward * 1.5f);
 		
 				// Once the explosion falls behind the camera on z, the slot stops following and is
 				// hidden away.

@@ -7,17 +7,17 @@ public class Mediation
 {
     AndroidJavaClass mMyADAdapterMediation;
 
-    private static Mediation mInstrance = null;
+    private static Mediation mInstance = null;
 
     public static Mediation Instance
     {
         get
         {
-            if (mInstrance == null)
+            if (mInstance == null)
             {
-                mInstrance = new Mediation();
+                mInstance = new Mediation();
             }
-            return mInstrance;
+            return mInstance;
         }
     }
 

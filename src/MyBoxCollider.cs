@@ -93,13 +93,13 @@ public class MyBoxCollider : MonoBehaviour, MyCollider {
 
         if (distanceZ*distanceZ < SquareMinZDistanceToCheckForCollision)
         {
-            foreach (Vector3 zombieColliderPoint in hitBy.GetColliderPoints())
+            foreach (Vector3 hitByCorner in hitBy.GetColliderPoints())
             {
-                if (zombieColliderPoint.x > myPos.x - halfSize.x && zombieColliderPoint.x < myPos.x + halfSize.x)
+                if (hitByCorner.x > myPos.x - halfSize.x && hitByCorner.x < myPos.x + halfSize.x)
                 {
-                    if (zombieColliderPoint.y > myPos.y - halfSize.y && zombieColliderPoint.y < myPos.y + halfSize.y)
+                    if (hitByCorner.y > myPos.y - halfSize.y && hitByCorner.y < myPos.y + halfSize.y)
                     {
-                        if (zombieColliderPoint.z > myPos.z - halfSize.z && zombieColliderPoint.z < myPos.z + halfSize.z)
+                        if (hitByCorner.z > myPos.z - halfSize.z && hitByCorner.z < myPos.z + halfSize.z)
                         {
                             return true;
                         }
@@ -198,13 +198,11 @@ public class MyBoxCollider : MonoBehaviour, MyCollider {
         Vector3 myPos = myTransform.position + Center;
         Vector3 halfSize = Size / 2f;
 
-        Vector3 hitPos = hitByPos;
-
-        if (hitPos.x + hitByWidth / 2f > myPos.x - halfSize.x && hitPos.x - hitByWidth / 2f < myPos.x + halfSize.x)
+        if (hitByPos.x + hitByWidth / 2f > myPos.x - halfSize.x && hitByPos.x - hitByWidth / 2f < myPos.x + halfSize.x)
         {
-            if (hitPos.y + hitByHeight / 2f > myPos.y - halfSize.y && hitPos.y - hitByHeight / 2f < myPos.y + halfSize.y)
+            if (hitByPos.y + hitByHeight / 2f > myPos.y - halfSize.y && hitByPos.y - hitByHeight / 2f < myPos.y + halfSize.y)
             {
-                if (hitPos.z + hitByLength/2f > myPos.z - halfSize.z && hitPos.z - hitByLength/2f < myPos.z + halfSize.z)
+                if (hitByPos.z + hitByLength/2f > myPos.z - halfSize.z && hitByPos.z - hitByLength/2f < myPos.z + halfSize.z)
                 {
                     return true;
                 }

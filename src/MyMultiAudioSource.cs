@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class MyMultiAudioSource : MonoBehaviour {
 	private enum AS{FREE,BUSY}
-	AS[] audSState = new AS[4];
-	AudioSource[] audS = new AudioSource[4];
+	AS[] audSState = new AS[noOfSources];
+	AudioSource[] audS = new AudioSource[noOfSources];
 	const int noOfSources = 4;
 	public static MyMultiAudioSource MyScript;
 	int activeNo;

@@ -3,7 +3,7 @@ using System;
 
 public class MyPackageNameGetter : MonoBehaviour {
 
-	AndroidJavaClass ppClass;
+	AndroidJavaClass adAdapterClass;
 
 
     public static string packName;
@@ -11,24 +11,24 @@ public class MyPackageNameGetter : MonoBehaviour {
     public int[] myIntArray;
 
 
-    static MyPackageNameGetter  pakageNameObject;
+    static MyPackageNameGetter  packageNameObject;
 	// Use this for initialization
 	void Start () {
-		pakageNameObject = this;
-		ppClass = new AndroidJavaClass("com.cave.run.a3d.running.game.MyADAdapter");
+		packageNameObject = this;
+		adAdapterClass = new AndroidJavaClass("com.cave.run.a3d.running.game.MyADAdapter");
 		// Asks the Java side to fill pkgName, which GiveMePackageName reads later.
-		ppClass.CallStatic("packageName");
+		adAdapterClass.CallStatic("packageName");
 
 	}
 
 	/// <summary>
-	/// Valid only after Start has run on some instance; before that pakageNameObject is null and
+	/// Valid only after Start has run on some instance; before that packageNameObject is null and
 	/// this throws.
 	/// </summary>
 	public static String GiveMePackageName()
 	{
 		
-        packName = pakageNameObject.ppClass.GetStatic<string>("pkgName");
+        packName = packageNameObject.adAdapterClass.GetStatic<string>("pkgName");
         
         return packName;
 	}

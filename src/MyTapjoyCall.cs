@@ -35,9 +35,7 @@ public class MyTapjoyCall : MonoBehaviour
     }
     public int getTapCoinPref()
     {
-        int temp = 0;
-        
-        return temp;
+        return 0;
     }
     float amtToAdd;
     public void resetTapCoinPref()

@@ -137,7 +137,7 @@ public class PlayerParticleEffects : MonoBehaviour {
 
     
     public void SkidBike() {
-        Skid.RenderFor2Sec();
+        Skid.RenderBriefly();
     }
 
     public void emitFireTrailThisFrame(bool emit)

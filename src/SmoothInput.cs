@@ -6,19 +6,19 @@ public static class SmoothInput{
 
     private static float[] accel = new float[Size];
     private static int activeIndex = 0;
-    private static float temp;
+    private static float sum;
 	/// <summary>
 	/// Mean of the last 6 y readings; the first 5 calls average in zeros.
 	/// </summary>
 	public static float accelerationUpdate()
 	{
 		accel[activeIndex] = Input.acceleration.y;
-		temp = 0;
+		sum = 0;
 		for (int i = 0; i<Size; i++ )
 		{
-			temp += accel[i];
+			sum += accel[i];
 		}
 		if (++activeIndex >= Size) activeIndex = 0;
-		return temp / Size;
+		return sum / Size;
 	}
 }

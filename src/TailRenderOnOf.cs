@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 public class TailRenderOnOf : MonoBehaviour {
 
@@ -12,12 +11,9 @@ public class TailRenderOnOf : MonoBehaviour {
         tr.enabled = false;
 	}
 	
-    public void RenderFor2Sec()
+    public void RenderBriefly()
     {
         tr.enabled = true;
-        Hashtable ht = new Hashtable();
-        ht.Add("onComplete", "Reset");
-        
         LeanTween.delayedCall(gameObject, .3f, "turnOfRender");
     }
     public void turnOfRender()

@@ -5,7 +5,7 @@ public class patternMy : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // The loop body is empty, so walking the children has no effect.
-        foreach(Transform complete in transform)
+        foreach(Transform child in transform)
         {
             
         }

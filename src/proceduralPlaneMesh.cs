@@ -51,19 +51,19 @@ public class proceduralPlaneMesh : MonoBehaviour
 				int i = 0;
 
 				// Indices go through short, which holds while the grid has at most 32767 vertices.
-				short temp = 0;
+				short vertexIndex = 0;
 				for (int y = 0; y < HEIGHT; y++) {
-						temp = (short)(y * (WIDTH + 1));
+						vertexIndex = (short)(y * (WIDTH + 1));
 						for (int x = 0; x < WIDTH; x++) {
 								// Clockwise seen from above, so faces and normals point up in +y.
-								meshTriangles [i++] = (short)(temp + (WIDTH + 1));
-								meshTriangles [i++] = (short)(temp + 1);
-								meshTriangles [i++] = temp;
+								meshTriangles [i++] = (short)(vertexIndex + (WIDTH + 1));
+								meshTriangles [i++] = (short)(vertexIndex + 1);
+								meshTriangles [i++] = vertexIndex;
 
-								meshTriangles [i++] = (short)(temp + (WIDTH + 1));
-								meshTriangles [i++] = (short)(temp + (WIDTH + 1) + 1);
-								meshTriangles [i++] = (short)(temp + 1);
-								temp++;
+								meshTriangles [i++] = (short)(vertexIndex + (WIDTH + 1));
+								meshTriangles [i++] = (short)(vertexIndex + (WIDTH + 1) + 1);
+								meshTriangles [i++] = (short)(vertexIndex + 1);
+								vertexIndex++;
 						}
 				}
 				// Set after the vertices, since every index must name an existing vertex.
