@@ -100,7 +100,7 @@ public class DeathScreen  {
 		Bg = new UISprite();
 		deathToolkit.addSprite(Bg);
 		Bg.setSpriteImage("gameoverBg");
-		Bg.setSize(480,800);
+		Bg.setSize(MyScreen.width,MyScreen.height);
 		Bg.position = new Vector3(0,0,10);
 		Bg.positionFromTopLeft(0,0);
 		Bg.hidden = false;

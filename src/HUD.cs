@@ -50,7 +50,7 @@ public class HUD  {
 
 		for(int i = 2 ; i < 10; ++i){
 			speedoMeterSprites[i] = UIButton.create (hudKit, "blink"+i, "blink"+i,0,0);
-			speedoMeterSprites[i].positionFromBottomRight (75.0f/800,0);
+			speedoMeterSprites[i].positionFromBottomRight (75.0f/MyScreen.height,0);
 			speedoMeterSprites[i].refreshPosition();
 		}
 

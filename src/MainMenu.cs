@@ -48,7 +48,7 @@ public class MainMenu
 		Bg = new UISprite();
 		this.mainMenuToolkit.addSprite(Bg);
 		Bg.setSpriteImage( "mainmenuBg" );
-		Bg.setSize( 480, 800 );
+		Bg.setSize( MyScreen.width, MyScreen.height );
 		// The z value sets draw order: the background at 10 sits behind the title at 9 and the
 		// board at 8.
 		Bg.position = new Vector3(0, 0, 10);

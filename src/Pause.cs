@@ -37,7 +37,7 @@ public class Pause
 		Bg = new UISprite();
 		this.pauseToolkit.addSprite(Bg);
 		Bg.setSpriteImage( "pausescreenBG" );
-		Bg.setSize( 480, 800 );
+		Bg.setSize( MyScreen.width, MyScreen.height );
 		Bg.position = new Vector3(0, 0, 10);
 		Bg.positionFromTopLeft(0, 0);
 		Bg.hidden = false;

@@ -49,7 +49,7 @@ public class Settings
 		Bg = new UISprite();
 		this.settingsToolkit.addSprite(Bg);
 		Bg.setSpriteImage( "settingsBG" );
-		Bg.setSize( 480, 800 );
+		Bg.setSize( MyScreen.width, MyScreen.height );
 		Bg.position = new Vector3(0, 0, 10);
 		Bg.positionFromTopLeft(0, 0);
 		Bg.hidden = false;

@@ -295,7 +295,7 @@ public bool IsScreenHidden;
 
 
 		
-		for(int i=0;i<3;i++){
+		for(int i=0;i<TOTAL_BIKE_PAGES;i++){
 			UITouchableSprite container;
 			
 				container=UIButton.create(storeToolkit,"empty","empty");
@@ -476,7 +476,7 @@ public bool IsScreenHidden;
 		utilScrollable.endUpdates();
 
 		
-		for(int i=0;i<5;i++){
+		for(int i=0;i<TOTAL_UTIL_PAGES;i++){
 			UITouchableSprite container;
 			container=UIButton.create(storeToolkit,"empty","empty");
 			if(i==0){
@@ -502,7 +502,7 @@ public bool IsScreenHidden;
 				UITextInstance utilDescription=fontDescription.addTextInstance(StoreItems._MagnetDiscription[GameConst.pref.MagnetLvl-1],0,0,1,1,Color.white,UITextAlignMode.Center,UITextVerticalAlignMode.Middle);
 				// The text centre is given in pixels and divided by the 800 × 480 reference size,
 				// turning it into a fraction of the screen.
-				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 				utilDescription.parentUIObject=container;					
 
 				
@@ -529,7 +529,7 @@ public bool IsScreenHidden;
 				
 				
 				UIButton utilitiesImage = UIButton.create(storeToolkit,"magnet","magnet");
-				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/800,(214-utilitiesImage.width/2)/480);
+				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/MyScreen.height,(214-utilitiesImage.width/2)/MyScreen.width);
 				utilitiesImage.parentUIObject=container;
 				
 				UIButton upgradeButton=UIButton.create(storeToolkit,"upgradeNormal","upgradeNormal",0,0,-1);
@@ -572,7 +572,7 @@ public bool IsScreenHidden;
 					
 					utilDescription.text=StoreItems._MagnetDiscription[GameConst.pref.MagnetLvl-1];
 					
-						utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+						utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 						utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -593,7 +593,7 @@ public bool IsScreenHidden;
 			
 				
 				UITextInstance utilDescription=fontDescription.addTextInstance(StoreItems._RockDiscription[GameConst.pref.RockLvl-1],0,0,1,1,Color.white,UITextAlignMode.Center,UITextVerticalAlignMode.Middle);
-				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 				utilDescription.parentUIObject=container;					
 
 				
@@ -615,7 +615,7 @@ public bool IsScreenHidden;
 				
 				
 				UIButton utilitiesImage = UIButton.create(storeToolkit,"invinsible","invinsible");
-				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/800,(214-utilitiesImage.width/2)/480);
+				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/MyScreen.height,(214-utilitiesImage.width/2)/MyScreen.width);
 				utilitiesImage.parentUIObject=container;
 				
 				UIButton upgradeButton=UIButton.create(storeToolkit,"upgradeNormal","upgradeNormal",0,0,-1);
@@ -648,7 +648,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._RockDiscription[GameConst.pref.RockLvl-1];
-					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 					utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -669,7 +669,7 @@ public bool IsScreenHidden;
 				
 				
 				UITextInstance utilDescription=fontDescription.addTextInstance(StoreItems._GhostDiscription[GameConst.pref.GhostLvl-1],0,0,1,1,Color.white,UITextAlignMode.Center,UITextVerticalAlignMode.Middle);
-				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 				utilDescription.parentUIObject=container;					
 
 				
@@ -692,7 +692,7 @@ public bool IsScreenHidden;
 				upgradeFill.refreshPosition();
 				
 				UIButton utilitiesImage = UIButton.create(storeToolkit,"fireballicon","fireballicon");
-				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/800,(214-utilitiesImage.width/2)/480);
+				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/MyScreen.height,(214-utilitiesImage.width/2)/MyScreen.width);
 				utilitiesImage.parentUIObject=container;
 				
 				UIButton upgradeButton=UIButton.create(storeToolkit,"upgradeNormal","upgradeNormal",0,0,-1);
@@ -727,7 +727,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._GhostDiscription[GameConst.pref.GhostLvl-1];
-					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 					utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -747,7 +747,7 @@ public bool IsScreenHidden;
 				
 				
 				UITextInstance utilDescription=fontDescription.addTextInstance(StoreItems._RocketDiscription[GameConst.pref.RocketLvl-1],0,0,1,1,Color.white,UITextAlignMode.Center,UITextVerticalAlignMode.Middle);
-				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 				utilDescription.parentUIObject=container;					
 
 				
@@ -770,7 +770,7 @@ public bool IsScreenHidden;
 				upgradeFill.refreshPosition();
 				
 				UIButton utilitiesImage = UIButton.create(storeToolkit,"rocket","rocket");
-				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/800,(214-utilitiesImage.width/2)/480);
+				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/MyScreen.height,(214-utilitiesImage.width/2)/MyScreen.width);
 				utilitiesImage.parentUIObject=container;
 				
 				UIButton upgradeButton=UIButton.create(storeToolkit,"upgradeNormal","upgradeNormal",0,0,-1);
@@ -803,7 +803,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._RocketDiscription[GameConst.pref.RocketLvl-1];
-					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 					utilDescription.refreshAnchorInformation();
 					}
 				};
@@ -822,7 +822,7 @@ public bool IsScreenHidden;
 				}
 
 				UITextInstance utilDescription=fontDescription.addTextInstance(StoreItems._Coin2Discription[GameConst.pref.Coin2Lvl-1],0,0,1,1,Color.white,UITextAlignMode.Center,UITextVerticalAlignMode.Middle);
-				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+				utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 				utilDescription.parentUIObject=container;					
 
 				
@@ -844,7 +844,7 @@ public bool IsScreenHidden;
 				upgradeFill.refreshPosition();
 				
 				UIButton utilitiesImage = UIButton.create(storeToolkit,"coinUpgrade","coinUpgrade");
-				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/800,(214-utilitiesImage.width/2)/480);
+				utilitiesImage.positionFromTopLeft((130-utilitiesImage.height/2)/MyScreen.height,(214-utilitiesImage.width/2)/MyScreen.width);
 				utilitiesImage.parentUIObject=container;
 				
 				UIButton upgradeButton=UIButton.create(storeToolkit,"upgradeNormal","upgradeNormal",0,0,-1);
@@ -877,7 +877,7 @@ public bool IsScreenHidden;
 					balanceCoins.refreshAnchorInformation();
 					
 					utilDescription.text=StoreItems._Coin2Discription[GameConst.pref.Coin2Lvl-1];
-					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/800,(198-utilDescription.width/2)/480);
+					utilDescription.positionFromTopLeft((260-utilDescription.height/2)/MyScreen.height,(198-utilDescription.width/2)/MyScreen.width);
 					
 					utilDescription.refreshAnchorInformation();
 					}
